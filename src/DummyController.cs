@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class DummyController : MonoBehaviour
+{
+    public ParticleSystem dust;
+    public StartRoomHelpStrokes helpStrokesController;
+
+    Animator _anim;
+    GameManager _gameManager;
+    ObjectPoolerSimple poolManager;
+
+    // Use this for initialization
+    void Start()
+    {
+        _gameManager = FindObjectOfType<GameManager>();
+        poolManager = FindObjectOfType<ObjectPoolerSimple>();
+        _anim = GetComponent<Animator>();
+        _anim.SetInteger("BossHP", _gameManager.maxBossHP);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (_gameManager.bossHP <= 0 && !_gameManager.bossDead)
+        {
+            Death();
+        }
+    }
+    public void DamageDeal(int dd, int sourceOfDamage)
+    {
+        dd = (int)Random.Range(dd * 0.5f, dd * 1.5f);
+            _gameManager.bossHP -= dd;
+        _gameManager.inputManager.ShowDamageDisplayText(dd, poolManager.GetPooledObject(1), sourceOfDamage);
+
+        PlayerController player = FindObjectOfType<PlayerController>();
+
+        if (!_gameManager.bossDead)
+        {
+            _gameManager.inputManager.ChangeBossHP();
+            _anim.SetInteger("BossHP", _gameManager.bossHP);
+            transform.parent.GetComponent<Animator>().SetTrigger("Jolting");
+            dust.Play();
+            helpStrokesController.TurnOffDummyStroke();
+        }
+    }
+    public void Death()
+    {
+        if (!_gameManager.bossDead)
+        {
+            _anim.SetTrigger("Dead");
+            _gameManager.bossDead = true;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public abstract class Enemy : MonoBehaviour
+{
+	public int maxHealthPoints;
+	
+	public bool isDead;
+	
+	protected int healthPoints;
+
+	void Awake ()
+	{
+		healthPoints = maxHealthPoints;
+	}
+	
+	public virtual void DamageDeal ( int dd )
+	{
+		healthPoints -= dd;
+		
+		if (healthPoints <= 0)
+		{
+			isDead = true;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FinalLevelLoader : MonoBehaviour 
+{
+    public void FinalMainMenuLoad()
+    {
+        if (Application.loadedLevelName == "Main Room")
+        {
+            Application.LoadLevel("Main Menu");
+        }
+    }
+}

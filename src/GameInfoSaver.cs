@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameInfoSaver : MonoBehaviour 
+{
+    public bool firstOpenMainMenu = true;
+
+    void Awake ()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

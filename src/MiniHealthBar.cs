@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class MiniHealthBar : MonoBehaviour
+{
+    public Sprite normalHeart;
+    public Sprite brokenHeart;
+
+    public int maxHealths = 3;
+    public SpriteRenderer[] healthSprites = new SpriteRenderer[3];
+
+    public void UpdateHB(int curHealths)
+    {
+        int num = curHealths >= 0 ? curHealths : 0;
+        for (int i = num; i < healthSprites.Length; i++)
+        {
+            healthSprites[i].sprite = brokenHeart;
+        }
+    }
+
+    public void ResetHB()
+    {
+        for (int i = 0; i < healthSprites.Length; i++)
+        {
+            healthSprites[i].sprite = normalHeart;
+        }
+    }
+}

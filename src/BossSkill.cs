@@ -16,7 +16,7 @@ public abstract class BossSkill {
     private PlayerController _player;
     private ObjectPoolerSimple _poolManager;
     private ChangingSortingLayers _sortLayersManager;
-    private SkillsSettings _skillProperties;
+    private static SkillsSettings _skillProperties;
 
     protected BossController boss {
         // Looks the controller up in the scene on first use and caches it; if none exists, each
@@ -56,7 +56,7 @@ public abstract class BossSkill {
         }
     }
 
-    protected SkillsSettings skillSettings {
+    protected static SkillsSettings skillSettings {
         get {
             if (_skillProperties == null) {
                 _skillProperties = Object.FindObjectOfType<SkillsSettings>();

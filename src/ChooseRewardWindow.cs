@@ -134,6 +134,7 @@ public class ChooseRewardWindow : MonoBehaviour
         anim.SetTrigger("End");
         soundManager.PlaySound(7);
 
+        if (Application.loadedLevelName != "Main Room") return;
         if (PlayerPrefs.GetInt("Rune Balance") >= bossController.curReliveCost)
         {
             if (isAdReward)

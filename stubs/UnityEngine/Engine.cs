@@ -27,6 +27,32 @@ namespace UnityEngine
         public static Action<string> Output = Console.WriteLine;
 
         public static void RegisterScene(string sceneName, Action build) { scenes.Add(new KeyValuePair<string, Action>(sceneName, build)); }
+        public static int SceneCount { get { return scenes.Count; } }
+        public static int SceneIndex(string sceneName) { return scenes.FindIndex(s => s.Key == sceneName); }
+        public static int LoadCount { get; private set; }
+        internal static IEnumerable<GameObject> Objects { get { return objects.Where(g => !g.asset && !g.destroyed).ToList(); } }
+
+        // Starts the player afresh: every object goes, with the scenes, time, input and prefs.
+        public static void Reset()
+        {
+            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (Behaviour b in behaviours) b.destroyed = true;
+            objects.Clear();
+            behaviours.Clear();
+            coroutines.Clear();
+            pendingDestroys.Clear();
+            delayedDestroys.Clear();
+            scenes.Clear();
+            pendingLoad = -1;
+            fixedAccumulator = 0;
+            Time.timeScale = 1f;
+            Time.timeValue = Time.fixedTimeValue = 0;
+            Time.frameCount = 0;
+            Input.touchList.Clear();
+            Input.keysDown.Clear();
+            Physics2D.touching.Clear();
+            PlayerPrefs.UseFile(null);
+        }
 
         // Marks a hierarchy as an asset: it takes part in nothing until it is instantiated.
         public static GameObject Prefab(GameObject root)
@@ -297,6 +323,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.keptOnLoad).ToList()) DestroyNow(go);
             pendingDestroys.Clear();
             delayedDestroys.RemoveAll(d => d.Value.destroyed);
+            LoadCount++;
             Application.loadedLevel = index;
             Application.loadedLevelName = scenes[index].Key;
             Output("[scene] loaded \"" + scenes[index].Key + "\" (" + index + ")");
@@ -413,11 +440,26 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!engineType && !Serialized(f)) continue;
+                    if (!Copyable(f) || (!engineType && !Serialized(f))) continue;
                     if (f.Name == "<gameObject>k__BackingField" || f.Name == "awoken" || f.Name == "live" || f.Name == "started" || f.Name == "id") continue;
                     f.SetValue(to, CopyValue(f.GetValue(from)));
                 }
             }
+        }
+
+        // What Unity's serialization would carry over to a copy.
+        static bool Copyable(FieldInfo f)
+        {
+            return !f.IsInitOnly && !f.IsLiteral && Copyable(f.FieldType);
+        }
+
+        static bool Copyable(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return Copyable(t.GetElementType());
+            if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Copyable(t.GetGenericArguments()[0]);
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t == typeof(object)) return false;
+            return t.IsValueType || t.IsSerializable;
         }
 
         static bool Serialized(FieldInfo f)
@@ -449,15 +491,13 @@ namespace UnityEngine
                 foreach (object o in list) n.Add(CopyValue(o));
                 return n;
             }
-            if (v is Delegate || v.GetType().Namespace == "System.Collections.Generic") return v;
             Type type = v.GetType();
-            if (type.Assembly == typeof(Engine).Assembly && !type.IsValueType && !(v is Events.UnityEventBase)) return v;
             if (type.IsValueType && type.Namespace == "UnityEngine") return v;
             object copy = type.IsValueType ? v : Activator.CreateInstance(type, true);
             object boxed = copy;
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly || type.IsValueType || t.Assembly == typeof(Engine).Assembly) f.SetValue(boxed, CopyValue(f.GetValue(v)));
+                    if (type.IsValueType || Copyable(f)) f.SetValue(boxed, CopyValue(f.GetValue(v)));
             return boxed;
         }
     }
@@ -547,7 +587,7 @@ namespace UnityEngine
         {
             file = path;
             values.Clear();
-            if (!File.Exists(path)) return;
+            if (path == null || !File.Exists(path)) return;
             foreach (string line in File.ReadAllLines(path))
             {
                 string[] p = line.Split('\t');

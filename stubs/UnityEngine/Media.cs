@@ -204,9 +204,15 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    public struct PersistentCall
+    {
+        public Object target;
+        public string methodName;
+    }
+
     public abstract class UnityEventBase
     {
-        internal readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
+        internal List<PersistentCall> persistent = new List<PersistentCall>();
     }
 
     public class UnityEvent : UnityEventBase
@@ -218,12 +224,12 @@ namespace UnityEngine.Events
         public void RemoveAllListeners() { listeners.Clear(); }
 
         // A call set in the inspector: a public method of a component, called by name.
-        public void AddPersistentListener(Component target, string methodName) { persistent.Add(new KeyValuePair<Object, string>(target, methodName)); }
+        public void AddPersistentListener(Component target, string methodName) { persistent.Add(new PersistentCall { target = target, methodName = methodName }); }
 
         public void Invoke()
         {
-            foreach (KeyValuePair<Object, string> p in persistent.ToList())
-                if (p.Key != null) Engine.Invoke((Component)p.Key, p.Value, null, false);
+            foreach (PersistentCall p in persistent.ToList())
+                if (p.target != null) Engine.Invoke((Component)p.target, p.methodName, null, false);
             foreach (UnityAction a in listeners.ToList())
             {
                 try { a(); }

@@ -123,7 +123,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        static readonly HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
+        internal static readonly HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
 
         static List<Collider2D> Colliders()
         {

@@ -27,7 +27,7 @@ show <object>                     print the object and its components
 prefs                             print the PlayerPrefs
 quit                              end";
 
-    readonly HashSet<GameObject> pressed = new HashSet<GameObject>();
+    readonly Dictionary<GameObject, Vector2> pressed = new Dictionary<GameObject, Vector2>();
 
     public Interpreter(string prefsFile = null)
     {
@@ -97,6 +97,7 @@ quit                              end";
                 Animator animator = Find(a[0]).GetComponent<Animator>();
                 if (animator == null) throw new HostError(a[0] + " has no Animator");
                 animator.Play(a[1]);
+                Scenes.StateEntered(animator, a[1]);
                 break;
             case "show":
                 Need(a, 1);
@@ -150,10 +151,10 @@ quit                              end";
 
     void Drag(GameObject go, Vector2 delta)
     {
-        Vector2 start = Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : Vector2.zero;
-        if (!pressed.Contains(go))
+        Vector2 start;
+        if (!pressed.TryGetValue(go, out start))
         {
-            pressed.Add(go);
+            pressed[go] = start;
             foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData { position = start, pressPosition = start });
         }
         foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(new PointerEventData { position = start + delta, pressPosition = start });

@@ -7,7 +7,7 @@ public class ObjectPoolerSimple : MonoBehaviour
 
     int[] grownAmounts;
 
-    void Awake()
+    void Start()
     {
         grownAmounts = new int[pooledElements.Count];
 

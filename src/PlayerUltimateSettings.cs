@@ -151,8 +151,8 @@ public class PlayerUltimateSettings : MonoBehaviour {
 	}
 
 	public void EndIncreasingPlayerDamage (){
-		gameManager.playerController.swordDamage /= 5;
-		gameManager.playerController.magicDamage /= 5;
+		gameManager.playerController.swordDamage /= 4;
+		gameManager.playerController.magicDamage /= 4;
 		gameManager.player.GetComponent<SpriteRenderer>().color = new Color32(128, 128, 128, 255);
 		canUltPointsAccumulation = true;
 		gameManager.inputManager.SetSkillButtonState(0, true);

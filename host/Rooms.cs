@@ -24,7 +24,7 @@ public static partial class Scenes
 
     static PooledElement Pooled(GameObject prefab, int amount, bool grow = true, bool ui = false, bool skill = false)
     {
-        return new PooledElement { pooledObject = prefab == null ? null : Engine.Prefab(prefab), pooledAmount = amount, isPoolGrow = grow, maxGrowAmount = 20, isUIObject = ui, isSkillElement = skill };
+        return new PooledElement { pooledObject = prefab == null ? null : Engine.Prefab(prefab), pooledAmount = amount, isPoolGrow = grow, maxGrowAmount = 200, isUIObject = ui, isSkillElement = skill };
     }
 
     static void BuildRoom(bool mainRoom)

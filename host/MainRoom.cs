@@ -147,6 +147,7 @@ public static partial class Scenes
         Text stunTimer = Label("Stun Timer", canvas);
         stunTimer.gameObject.SetActive(false);
 
+        Add<Shadow>(bossObject, sh => { sh.darkness = 0.5f; sh.verticleOffset = -0.8f; });
         BossController boss = bossObject.AddComponent<BossController>();
         boss.enabled = false;
         boss.bossStartAnimatorController = new RuntimeAnimatorController("Boss Start");

@@ -146,6 +146,7 @@ public static partial class Scenes
         Text ultimateTimer = Label("Ultimate Timer", canvas);
         ultimateTimer.gameObject.SetActive(false);
 
+        Add<Shadow>(player, sh => { sh.darkness = 0.5f; sh.verticleOffset = -0.4f; });
         PlayerController hero = player.AddComponent<PlayerController>();
         hero.playerStartAnimatorController = new RuntimeAnimatorController("Player Start");
         hero.playerAnimatorController = new RuntimeAnimatorController("Player");

@@ -84,7 +84,7 @@ public static partial class Scenes
     static GameObject RewardWindowPrefab()
     {
         GameObject root = UI("Choose Reward Window", null);
-        GameObject window = UI("Window", root.transform, typeof(Animator), typeof(Rigidbody2D));
+        GameObject window = UI("Window", root.transform, typeof(Animator), typeof(Rigidbody2D), typeof(Destroyer));
         ChooseRewardWindow choose = window.AddComponent<ChooseRewardWindow>();
         window.GetComponent<Rigidbody2D>().gravityScale = 0;
         UI("Front Transparency Screen", window.transform, typeof(Image)).SetActive(false);

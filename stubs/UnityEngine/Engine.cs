@@ -35,8 +35,16 @@ namespace UnityEngine
         // Starts the player afresh: every object goes, with the scenes, time, input and prefs.
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
-            foreach (Behaviour b in behaviours) b.destroyed = true;
+            Action<string> output = Output;
+            Output = line => { };
+            try
+            {
+                foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+            }
+            finally
+            {
+                Output = output;
+            }
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();

@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly List<KeyValuePair<double, Object>> delayedDestroys = new List<KeyValuePair<double, Object>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
         internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         static bool loading;
         static int pendingLoad = -1;
@@ -115,7 +115,7 @@ namespace UnityEngine
 
         static MethodInfo Method(Type type, string name, int args)
         {
-            string key = type.FullName + ":" + name + ":" + args;
+            Tuple<Type, string, int> key = Tuple.Create(type, name, args);
             MethodInfo m;
             if (!methods.TryGetValue(key, out m))
             {
@@ -130,14 +130,10 @@ namespace UnityEngine
         // Calls a message by name, private ones too; an exception is logged and the loop goes on.
         internal static object Invoke(Component target, string name, object arg, bool withArg)
         {
-            MethodInfo m = Method(target.GetType(), name, 1);
-            if (m == null || (!withArg && arg == null))
-            {
-                MethodInfo m0 = Method(target.GetType(), name, 0);
-                if (m0 != null) m = m0;
-                else if (m == null) return null;
-            }
-            object[] args = m.GetParameters().Length == 0 ? null : new object[] { Convert(arg, m.GetParameters()[0].ParameterType) };
+            MethodInfo one = Method(target.GetType(), name, 1), none = Method(target.GetType(), name, 0);
+            MethodInfo m = withArg ? one ?? none : none ?? one;
+            if (m == null) return null;
+            object[] args = m == none ? null : new object[] { Convert(arg, m.GetParameters()[0].ParameterType) };
             try
             {
                 return m.Invoke(target, args);

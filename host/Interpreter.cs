@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using AppodealAds.Unity.Android;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -22,6 +23,7 @@ drag <object> <dx> <dy>           press a joystick and hold it dragged dx, dy pi
 release <object>                  lift the finger from that joystick
 key <KeyCode>                     press a key during the next frame
 event <object> <method> [arg]     an animation event: SendMessage(method[, arg])
+                                  (after Pause the pause clip's: event ""OOC UI Screen"" StopTime)
 play <object> <state>             the object's Animator enters <state>
 show <object>                     print the object and its components
 prefs                             print the PlayerPrefs
@@ -29,9 +31,10 @@ quit                              end";
 
     readonly Dictionary<GameObject, Vector2> pressed = new Dictionary<GameObject, Vector2>();
 
-    public Interpreter(string prefsFile = null)
+    public Interpreter(string prefsFile = null, bool noVideo = false)
     {
         Engine.Reset();
+        AndroidAppodealClient.noRewardedVideo = noVideo;
         Scenes.Register();
         if (prefsFile != null) PlayerPrefs.UseFile(prefsFile);
         Load(0);

@@ -27,6 +27,7 @@ public static partial class Scenes
         audio.tag = "Audio";
         AudioSource background = Audio("Default Background Music", audio.transform, Clip("Menu Music", 120f));
         AudioSource titles = Audio("Titles Music", audio.transform, Clip("Titles Music", 60f));
+        background.loop = true;
         background.Play();
 
         Transform canvas = UI("Menu Canvas", null, typeof(Canvas)).transform;

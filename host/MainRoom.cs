@@ -91,6 +91,7 @@ public static partial class Scenes
     static void BuildMainRoom(GameManager manager, InputManager input, PlayerController hero, ChangingSortingLayers layers, List<PooledElement> elements, Transform canvas, Button continueButton)
     {
         hero.enabled = false;
+        hero.canAttack = true;
         GameObject camera = Camera.main.gameObject;
         Add<SetCameraSize>(camera, c => c.useSetting = true);
         CameraFollow follow = Add<CameraFollow>(camera, c =>

@@ -12,7 +12,7 @@ public static class Program
         {
             if (args[i] == "--prefs") prefs = args[i + 1];
         }
-        Interpreter interpreter = new Interpreter(prefs);
+        Interpreter interpreter = new Interpreter(prefs, Array.IndexOf(args, "--no-video") >= 0);
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -36,12 +36,13 @@ public static partial class Scenes
         camera.transform.position = new Vector3(0, 0, -10);
         camera.GetComponent<Camera>().orthographicSize = 7.5f;
         camera.GetComponent<Rigidbody2D>().gravityScale = 0;
+        camera.GetComponent<Rigidbody2D>().drag = 10;
 
         Transform canvas = UI("Front UI Canvas", null, typeof(Canvas)).transform;
         GameObject gameplay = UI("Gameplay UI", canvas);
         GameObject deathUI = UI("Player Death UI", canvas);
         GameObject pauseUI = UI("Pause UI", canvas);
-        Image ooc = UI("OOC UI Screen", canvas, typeof(Image), typeof(Animator)).GetComponent<Image>();
+        Image ooc = UI("OOC UI Screen", canvas, typeof(Image), typeof(Animator), typeof(TimeControl)).GetComponent<Image>();
         Image colorScreen = UI("Color UI Screen", canvas, typeof(Image), typeof(Animator)).GetComponent<Image>();
 
         GameObject inputObject = Obj("Input Manager", null);
@@ -65,6 +66,7 @@ public static partial class Scenes
         ui.spritePauseDidntWork = Spr("Pause Didn't Work");
         ui.skill = Btn("Skill", gameplay.transform, input, "StartPlayerSkill");
         ui.skillStates = Sprs("Skill State", 6);
+        ui.skill.image.sprite = ui.skillStates[0];
         ui.skillReadyEffect = UI("Skill Ready Effect", gameplay.transform);
         ui.skillReadyEffect.SetActive(false);
         ui.passiveSkillSprite = Spr("Passive Skill");
@@ -141,6 +143,7 @@ public static partial class Scenes
         GameObject spawnPoint = Obj("Fireballs Spawn Point", player.transform);
         GameObject pointer = Obj("Attack Direction Pointer", spawnPoint.transform);
         pointer.AddComponent<PlayerAttackDirectionPointer>();
+        Add<HeroFacingClips>(player, c => c.attackDirectionPointer = pointer.transform);
         Sprite2D("Sprite", pointer.transform, new Vector3(0, 1.1f, 0));
         ParticleSystem verbalRunes = Particles("Verbal Runes", player.transform);
         Text ultimateTimer = Label("Ultimate Timer", canvas);
@@ -285,5 +288,19 @@ public static partial class Scenes
         Audio("Default Background Music", roomAudio.transform, Clip("Start Room Music", 120f)).Play();
         door.startRoomAudio = Engine.Prefab(roomAudio);
         door.helpStrokesController = strokes;
+    }
+}
+
+// What the hero's clips do each frame besides the state: they turn the attack direction pointer with the
+// facing (the Animator's Velocity X and Y), as FireballController turns a fireball.
+public class HeroFacingClips : MonoBehaviour
+{
+    public Transform attackDirectionPointer;
+
+    void LateUpdate()
+    {
+        Animator animator = GetComponent<Animator>();
+        Vector2 facing = new Vector2(animator.GetFloat("Velocity X"), animator.GetFloat("Velocity Y"));
+        if (facing != Vector2.zero) attackDirectionPointer.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(facing.y, facing.x) * Mathf.Rad2Deg - 90f);
     }
 }

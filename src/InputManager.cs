@@ -278,9 +278,8 @@ public class InputManager : MonoBehaviour, IRewardedVideoAdListener
 
     public void ChangePlayerHP()
     {
-        // playerHP is used straight as a sprite index, so it must stay within 0 to
-        // playerHBStates.Length − 1.
-        UIElements.playerHB.GetComponent<Image>().sprite = UIElements.playerHBStates[_gameManager.playerHP];
+        // playerHP picks the sprite, held within 0 to playerHBStates.Length − 1.
+        UIElements.playerHB.GetComponent<Image>().sprite = UIElements.playerHBStates[Mathf.Clamp(_gameManager.playerHP, 0, UIElements.playerHBStates.Length - 1)];
     }
 
     /// <summary>
@@ -632,15 +631,15 @@ public class InputManager : MonoBehaviour, IRewardedVideoAdListener
     }
 
     /// <summary>
-    /// Sets all four buttons at once, so passing true unlocks dash and skill even mid-cooldown or
-    /// mid-charge.
+    /// Sets all four buttons at once, so passing true unlocks dash even mid-cooldown; the skill
+    /// button only when it is charged.
     /// </summary>
     public void SetGameplayButtonInteractable(bool b)
     {
         UIElements.pause.interactable = b;
         UIElements.dash.interactable = b;
         UIElements.attackType.interactable = b;
-        UIElements.skill.interactable = b;
+        UIElements.skill.interactable = b && curUltimateButtonState == UIElements.skillStates.Length - 1;
     }
 
     public void SetStageTableNum(int stageNum)

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's 2D physics: bodies move by their velocity and MovePosition, colliders
-// report trigger overlaps and answer raycasts. No forces between bodies are computed.
+// Stand-in for the Unity engine's 2D physics: bodies move by their velocity and MovePosition, kinematic ones
+// too; drag slows the others. Colliders report trigger overlaps and answer raycasts. No forces between bodies
+// are computed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,15 +29,16 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+            if (!isKinematic) velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
         }
 
         internal void Step(float dt)
         {
+            if (!isKinematic) velocity /= 1f + dt * drag;
             if (movePosition.HasValue) position = movePosition.Value;
-            else if (!isKinematic) position += velocity * dt;
+            else position += velocity * dt;
             if (moveRotation.HasValue) rotation = moveRotation.Value;
-            else if (!isKinematic && angularVelocity != 0) rotation += angularVelocity * dt;
+            else if (angularVelocity != 0) rotation += angularVelocity * dt;
             movePosition = null;
             moveRotation = null;
         }

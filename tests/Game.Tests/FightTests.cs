@@ -5,7 +5,7 @@ using Xunit;
 
 public class FightTests
 {
-    static GameObject Spawn(Session s, int index, Vector3 position, float angle = 0)
+    public static GameObject Spawn(Session s, int index, Vector3 position, float angle = 0)
     {
         GameObject ob = s.Get<ObjectPoolerSimple>("Object Pooler").GetPooledObject(index);
         ob.transform.position = position;
@@ -57,8 +57,8 @@ public class FightTests
         Assert.Equal(5, manager.playerHP);
 
         Vector3 boss = s.Find("Boss").transform.position;
-        s.Find("Player").transform.position = boss - new Vector3(0, 4, 0);
-        GameObject small = Spawn(s, 1, HeroAt(s) + new Vector3(0, 2.3f, 0), 180);
+        s.Find("Player").transform.position = boss - new Vector3(0, 3.2f, 0);
+        GameObject small = Spawn(s, 1, HeroAt(s) + new Vector3(0, 1.8f, 0), 180);
         s.Type("wait 0.1");
         Assert.True(small.GetComponent<Rigidbody2D>().velocity.y > 0);
         s.Type("wait 0.5");
@@ -111,9 +111,12 @@ public class FightTests
         Session s = WithUltimate(1);
         Button skill = s.Get<Button>("Skill");
         GameObject ready = s.Find("Skill Ready Effect");
+        Assert.False(skill.interactable);
+        Assert.Equal("Skill State 0", skill.image.sprite.name);
         MainRoomTests.HitBoss(s);
         Assert.False(ready.activeSelf);
         for (int i = 0; i < 40 && !ready.activeSelf; i++) MainRoomTests.HitBoss(s);
+        s.Type("event Boss TurnOffGameplayButtons", "event Boss EndChangeState");
         Assert.True(skill.interactable);
         Assert.Equal("Skill State 5", skill.image.sprite.name);
         s.Type("click Skill");
@@ -173,6 +176,7 @@ public class FightTests
         Session s = WithUltimate(4);
         GameManager manager = s.Get<GameManager>("Game Manager");
         PlayerController hero = s.Get<PlayerController>("Player");
+        Assert.False(s.Get<Button>("Skill").interactable);
         manager.playerIsInvulnerable = false;
         manager.playerHP = 2;
         Spawn(s, 31, HeroAt(s));

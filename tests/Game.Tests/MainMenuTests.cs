@@ -1,6 +1,3 @@
-using System.Reflection;
-using AppodealAds.Unity.Android;
-using AppodealAds.Unity.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -33,14 +30,16 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void M1_RewardButtonTurnsOffAfterAMinuteWithoutAVideo()
+    public void M1_RewardButtonTurnsOffWithoutAVideo()
     {
         Session s = new Session();
         s.Type("wait 61");
         Assert.DoesNotContain("Turn Off", s.Get<Animator>("Reward Button").triggers);
-        typeof(Appodeal).GetField("client", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new AndroidAppodealClient());
-        s.Type("wait 0.1");
+        s = new Session(null, true);
         Assert.Contains("Turn Off", s.Get<Animator>("Reward Button").triggers);
+        s.Type("click \"Down Button\"");
+        Assert.False(s.Get<Button>("Reward Button").interactable);
+        s.NoErrors();
     }
 
     [Fact]

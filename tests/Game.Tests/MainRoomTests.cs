@@ -18,17 +18,17 @@ public class MainRoomTests
 
     static string F(float f) { return f.ToString(CultureInfo.InvariantCulture); }
 
-    // Walks up to just below the boss and swings the sword: the hit lands on the first of four events.
+    // Walks up to just left of the boss and swings the sword at it: the hit lands on the first of four events.
     public static void HitBoss(Session s)
     {
         for (int i = 0; i < 300; i++)
         {
-            Vector2 d = (Vector2)(s.Find("Boss").transform.position - new Vector3(0, 1f, 0) - s.Find("Player").transform.position);
+            Vector2 d = (Vector2)(s.Find("Boss").transform.position - new Vector3(1f, 0, 0) - s.Find("Player").transform.position);
             if (d.magnitude < 0.15f) break;
             Vector2 step = d.normalized * Mathf.Min(100f, d.magnitude * 100f);
             s.Type("drag \"Joystick Move/Handle\" " + F(step.x) + " " + F(step.y), "wait 0.02");
         }
-        s.Type("release \"Joystick Move/Handle\"", "drag \"Joystick Attack/Handle\" 0 100", "play Player \"Sword Attack 1\"",
+        s.Type("release \"Joystick Move/Handle\"", "drag \"Joystick Attack/Handle\" 100 0", "play Player \"Sword Attack 1\"", "wait 0.1",
             "event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "release \"Joystick Attack/Handle\"");
     }
 
@@ -90,6 +90,9 @@ public class MainRoomTests
         Session s = Fight();
         GameManager manager = s.Get<GameManager>("Game Manager");
         manager.playerIsInvulnerable = true;
+        s.Type("drag \"Joystick Attack/Handle\" 100 0", "wait 0.05");
+        Assert.True(s.Get<Animator>("Player").GetBool("Sword Attack"));
+        s.Type("release \"Joystick Attack/Handle\"");
         HitBoss(s);
         int hp = manager.bossHP;
         Assert.InRange(100000 - hp, 1000, 3000);

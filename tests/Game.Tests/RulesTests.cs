@@ -85,6 +85,34 @@ public class RulesTests
         Assert.Equal("- 5000", text.text);
     }
 
+    // Stands at the point, aims the attack joystick and swings: the damage dealt.
+    static int Swing(Session s, Vector2 at, Vector2 aim)
+    {
+        GameManager manager = s.Get<GameManager>("Game Manager");
+        int hp = manager.bossHP;
+        s.Find("Player").transform.position = at;
+        s.Type("drag \"Joystick Attack/Handle\" " + (int)(aim.x * 100) + " " + (int)(aim.y * 100), "play Player \"Sword Attack 1\"", "wait 0.15");
+        s.Type("event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "release \"Joystick Attack/Handle\"");
+        return hp - manager.bossHP;
+    }
+
+    [Fact]
+    public void TheSwordHitsWhereItIsAimedOnly()
+    {
+        Session s = StartRoomTests.Armed();
+        Vector2 dummy = s.Find("Dummy Body").transform.position;
+        SpriteRenderer pointer = s.Get<SpriteRenderer>("Attack Direction Pointer/Sprite");
+        foreach (Vector2 aim in new[] { Vector2.up, Vector2.down, Vector2.left, Vector2.right })
+        {
+            Assert.InRange(Swing(s, dummy - aim, aim), 1000, 3000);
+            Assert.Equal(Color.green, pointer.color);
+        }
+        Assert.Equal(0, Swing(s, dummy - Vector2.right, Vector2.up));
+        Assert.Equal(Color.white, pointer.color);
+        Assert.Equal(0, Swing(s, dummy - Vector2.right * 1.8f, Vector2.right));
+        s.NoErrors();
+    }
+
     [Fact]
     public void BossHealthBarTextAndWidth()
     {

@@ -11,10 +11,10 @@ public class Session
     public readonly List<string> Lines = new List<string>();
     public readonly Interpreter Host;
 
-    public Session(string scene = null)
+    public Session(string scene = null, bool noVideo = false)
     {
         Engine.Output = Lines.Add;
-        Host = new Interpreter();
+        Host = new Interpreter(null, noVideo);
         if (scene != null) Type("load \"" + scene + "\"");
     }
 

@@ -71,22 +71,44 @@ public class StageTests
     }
 
     [Fact]
+    public void R6_WithNoVideoTheReliveButtonStays()
+    {
+        Session s = MainRoomTests.Fight(new Session(null, true));
+        s.Type("click \"Kill Player\"", "event Player CreateRewardWindow");
+        PlayerPrefs.SetInt("Rune Balance", 0);
+        s.Type("click \"Choose Reward Window(Clone)/Window/Close Button\"");
+        Assert.DoesNotContain("Turn Off", s.Get<Animator>("Relive Button").triggers);
+        s.NoErrors();
+    }
+
+    [Fact]
     public void R7_PauseResumeRestartAndExit()
     {
         Session s = MainRoomTests.Fight();
-        s.Type("click Pause", "wait 1");
+        s.Get<GameManager>("Game Manager").playerIsInvulnerable = true;
+        Transform shell = FightTests.Spawn(s, 1, new Vector3(4, -4, 0)).transform;
+        s.Type("click Pause", "wait 1", "event \"OOC UI Screen\" StopTime");
+        Vector3 held = shell.position, boss = s.Find("Boss").transform.position;
+        s.Type("wait 1");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(held, shell.position);
+        Assert.Equal(boss, s.Find("Boss").transform.position);
         Assert.True(s.Find("Pause UI").activeSelf);
         Assert.False(s.Find("Gameplay UI").activeSelf);
         Assert.True(s.Get<CameraFollow>("Main Camera").pauseCameraMode);
         s.Type("click \"Resume Button\"", "wait 1");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(shell.position.y > held.y);
         Assert.False(s.Find("Pause UI").activeSelf);
         Assert.True(s.Find("Gameplay UI").activeSelf);
         Assert.False(s.Get<CameraFollow>("Main Camera").pauseCameraMode);
-        s.Type("click Pause", "click \"Pause UI/Restart Button\"");
+        s.Type("click Pause", "event \"OOC UI Screen\" StopTime", "click \"Pause UI/Restart Button\"");
         Assert.Equal("Start Room", Application.loadedLevelName);
+        Assert.Equal(1f, Time.timeScale);
         MainRoomTests.Fight(s);
-        s.Type("click Pause", "click \"Pause UI/Menu Button\"");
+        s.Type("click Pause", "event \"OOC UI Screen\" StopTime", "click \"Pause UI/Menu Button\"");
         Assert.Equal("Main Menu", Application.loadedLevelName);
+        Assert.Equal(1f, Time.timeScale);
         s.NoErrors();
     }
 
@@ -105,6 +127,7 @@ public class StageTests
         Assert.True(s.Get<CameraFollow>("Main Camera").cinematicCameraMode);
         s.Type("event Boss MoveBossToCenter", "event Boss BossRelive", "wait 1.5");
         Assert.Equal(new Vector3(0, 3, 0), boss.transform.position);
+        Assert.True(Vector2.Distance(s.Find("Main Camera").transform.position, new Vector2(0, 1)) < 0.1f);
         Assert.Equal(100000, manager.bossHP);
         Assert.Equal("100.000", s.Get<Text>("Boss HP Bar/Text").text);
         s.Type("event Boss ShowStageTitle", "event \"Inform Title\" StopTime", "wait 1");
@@ -116,6 +139,7 @@ public class StageTests
         Assert.True(boss.enabled);
         Assert.IsType<DeathRaysStage>(boss.curBossState);
         Assert.NotNull(boss.curBossState.curBossSkill);
+        Assert.False(s.Get<Button>("Skill").interactable);
         s.NoErrors();
     }
 
@@ -166,6 +190,8 @@ public class StageTests
         s.Get<GameManager>("Game Manager").playerIsInvulnerable = false;
         s.Type("click \"Kill Player\"", "wait 1");
         Assert.Equal(4f, s.Get<Camera>("Main Camera").orthographicSize, 2);
+        Assert.True(s.Get<Rigidbody2D>("Main Camera").velocity.magnitude < 0.01f);
+        Assert.Equal(s.Find("Player").transform.position.y - 0.9f, camera.position.y, 1);
         s.NoErrors();
     }
 
@@ -211,11 +237,15 @@ public class StageTests
         s.Type("click \"Normal Speed\"", "click Godlike");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(10000, s.Get<GameManager>("Game Manager").playerHP);
+        FightTests.Spawn(s, 31, s.Find("Player").transform.position);
+        s.Type("wait 0.1");
+        Assert.Equal(9999, s.Get<GameManager>("Game Manager").playerHP);
+        Assert.Equal("Player HB 8", s.Get<Image>("Player HB").sprite.name);
+        Assert.Contains("Hit 2", s.Get<Animator>("Player HB Fist").triggers);
         s.Type("click \"Add Money\"");
         Assert.Equal(110, PlayerPrefs.GetInt("Rune Balance"));
         Assert.Equal("110", s.Get<Text>("Player Death UI/Rune Balance Text").text);
-        s.Get<GameManager>("Game Manager").playerHP = 5;
-        s.Type("click \"Kill Player\"");
+        s.Type("event \"Run Damage Aura(Clone)\" DestroyThis", "wait 2", "click \"Kill Player\"");
         Assert.True(s.Get<GameManager>("Game Manager").playerDead);
         s.NoErrors();
 

@@ -18,7 +18,7 @@ public class StartRoomTests
         s.Type("release \"Joystick Move/Handle\"", "wait 0.1");
     }
 
-    static Session Armed()
+    public static Session Armed()
     {
         Session s = new Session("Start Room");
         WalkTo(s, new Vector2(-4, 1.5f));
@@ -80,8 +80,8 @@ public class StartRoomTests
     public void S3_TrainingOnTheDummyWithSwordAndMagic()
     {
         Session s = Armed();
-        WalkTo(s, new Vector2(3, 0));
-        s.Type("drag \"Joystick Attack/Handle\" 0 100", "wait 0.1", "event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "wait 0.05");
+        WalkTo(s, new Vector2(2, 1));
+        s.Type("drag \"Joystick Attack/Handle\" 100 0", "play Player \"Sword Attack 1\"", "wait 0.1", "event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "wait 0.05");
         GameManager manager = s.Get<GameManager>("Game Manager");
         int afterSword = manager.bossHP;
         Assert.InRange(30000 - afterSword, 1000, 3000);
@@ -89,12 +89,16 @@ public class StartRoomTests
         Assert.StartsWith("- " + (30000 - afterSword), popup.text);
         Assert.Equal(afterSword.ToString("##,#").Replace(',', '.'), s.Get<Text>("Boss HP Bar/Text").text);
 
-        s.Type("release \"Joystick Attack/Handle\"", "click \"Attack Type\"", "drag \"Joystick Attack/Handle\" 0 100", "play Player \"Magic Attack\"", "wait 0.1",
-            "event Player MagicShot", "event Player MagicShot", "event Player MagicShot", "event Player MagicShot", "wait 0.3");
+        string[] shot = { "event Player MagicShot", "event Player MagicShot", "event Player MagicShot", "event Player MagicShot", "wait 0.3" };
+        s.Type("release \"Joystick Attack/Handle\"", "click \"Attack Type\"", "drag \"Joystick Attack/Handle\" 100 0", "play Player \"Magic Attack\"", "wait 0.1").Type(shot);
         Assert.InRange(afterSword - manager.bossHP, 750, 2250);
         Assert.Contains("Hit", s.Get<Animator>("Player Fireball(Clone)").triggers);
+        int afterMagic = manager.bossHP;
+        s.Type("event \"Player Fireball(Clone)\" DestroyThis").Type(shot);
+        Assert.InRange(afterMagic - manager.bossHP, 750, 2250);
+        Assert.Single(s.Get<ObjectPoolerSimple>("Object Pooler").pooledElements[0].pooledObjectsList, o => o.activeSelf);
 
-        s.Type("release \"Joystick Attack/Handle\"", "play Player \"Sword Attack 1\"", "click \"Attack Type\"", "drag \"Joystick Attack/Handle\" 0 100");
+        s.Type("release \"Joystick Attack/Handle\"", "play Player \"Sword Attack 1\"", "click \"Attack Type\"", "drag \"Joystick Attack/Handle\" 100 0");
         for (int i = 0; i < 40 && !manager.bossDead; i++) s.Type("event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "event Player SwordHit", "wait 0.05");
         Assert.True(manager.bossDead);
         Assert.Contains("Dead", s.Get<Animator>("Dummy Body").triggers);
@@ -131,5 +135,6 @@ public class StartRoomTests
         Assert.True(s.Get<Image>("Screen Darkness").color.a > 0);
         s.Type("drag \"Joystick Move/Handle\" 0 100", "wait 1");
         Assert.Equal("Main Room", Application.loadedLevelName);
+        Assert.True(s.Get<PlayerController>("Player").canAttack);
     }
 }

@@ -1,5 +1,6 @@
 // Stands in for the Appodeal SDK's ad network: no network is reached. Initialize marks the asked ad
-// types loaded; a loaded rewarded video plays at once to its end, and a loaded banner is only logged.
+// types loaded, a rewarded video only while noRewardedVideo is off; a loaded rewarded video plays at
+// once to its end, and a loaded banner is only logged.
 using AppodealAds.Unity.Common;
 using UnityEngine;
 
@@ -9,6 +10,9 @@ namespace AppodealAds.Unity.Android
     {
         const int BANNER = 1;
         const int REWARDED_VIDEO = 128;
+
+        // Set by the host's --no-video: no rewarded video is filled.
+        public static bool noRewardedVideo;
 
         int loadedTypes;
         IRewardedVideoAdListener rewardedVideoListener;
@@ -20,9 +24,20 @@ namespace AppodealAds.Unity.Android
         public void initialize(string appKey, int adTypes)
         {
             loadedTypes |= adTypes;
+            if (noRewardedVideo)
+            {
+                loadedTypes &= ~REWARDED_VIDEO;
+            }
             if ((adTypes & REWARDED_VIDEO) != 0 && rewardedVideoListener != null)
             {
-                rewardedVideoListener.onRewardedVideoLoaded();
+                if (noRewardedVideo)
+                {
+                    rewardedVideoListener.onRewardedVideoFailedToLoad();
+                }
+                else
+                {
+                    rewardedVideoListener.onRewardedVideoLoaded();
+                }
             }
         }
 

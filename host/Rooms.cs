@@ -143,7 +143,8 @@ public static partial class Scenes
         GameObject spawnPoint = Obj("Fireballs Spawn Point", player.transform);
         GameObject pointer = Obj("Attack Direction Pointer", spawnPoint.transform);
         pointer.AddComponent<PlayerAttackDirectionPointer>();
-        Add<HeroFacingClips>(player, c => c.attackDirectionPointer = pointer.transform);
+        Add<HeroFacingClips>(player, c => { c.attackDirectionPointer = pointer.transform; c.swordDamageArea = sword.transform; });
+        spawnPoint.SetActive(mainRoom);
         Sprite2D("Sprite", pointer.transform, new Vector3(0, 1.1f, 0));
         ParticleSystem verbalRunes = Particles("Verbal Runes", player.transform);
         Text ultimateTimer = Label("Ultimate Timer", canvas);
@@ -291,16 +292,19 @@ public static partial class Scenes
     }
 }
 
-// What the hero's clips do each frame besides the state: they turn the attack direction pointer with the
-// facing (the Animator's Velocity X and Y), as FireballController turns a fireball.
+// What the hero's clips do each frame besides the state: they turn the attack direction pointer and the
+// sword's damage area with the facing (the Animator's Velocity X and Y), as FireballController turns a fireball.
 public class HeroFacingClips : MonoBehaviour
 {
     public Transform attackDirectionPointer;
+    public Transform swordDamageArea;
 
     void LateUpdate()
     {
         Animator animator = GetComponent<Animator>();
         Vector2 facing = new Vector2(animator.GetFloat("Velocity X"), animator.GetFloat("Velocity Y"));
-        if (facing != Vector2.zero) attackDirectionPointer.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(facing.y, facing.x) * Mathf.Rad2Deg - 90f);
+        if (facing == Vector2.zero) return;
+        attackDirectionPointer.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(facing.y, facing.x) * Mathf.Rad2Deg - 90f);
+        swordDamageArea.rotation = attackDirectionPointer.rotation;
     }
 }

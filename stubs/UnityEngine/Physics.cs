@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's 2D physics: bodies move by their velocity and MovePosition, kinematic ones
-// too; drag slows the others. Colliders report trigger overlaps and answer raycasts. No forces between bodies
-// are computed.
+// too; a body made kinematic stops where it is, until a velocity is given to it again; drag slows the others.
+// Colliders report trigger overlaps and answer raycasts. No forces between bodies are computed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public bool isKinematic;
+        bool kinematic;
         public float mass = 1f;
         public float gravityScale = 1f;
         public float drag;
@@ -23,6 +23,20 @@ namespace UnityEngine
 
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
         public float rotation { get { return transform.eulerAngles.z; } set { transform.rotation = Quaternion.Euler(0, 0, value); } }
+
+        public bool isKinematic
+        {
+            get { return kinematic; }
+            set
+            {
+                kinematic = value;
+                if (value)
+                {
+                    velocity = Vector2.zero;
+                    angularVelocity = 0;
+                }
+            }
+        }
 
         public void MovePosition(Vector2 p) { movePosition = p; }
         public void MoveRotation(float angle) { moveRotation = angle; }

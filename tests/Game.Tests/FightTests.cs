@@ -50,17 +50,18 @@ public class FightTests
     {
         Session s = MainRoomTests.Fight();
         GameManager manager = s.Get<GameManager>("Game Manager");
-        s.Type("play Player \"Sword Attack 1\"");
-        GameObject big = Spawn(s, 2, HeroAt(s) + new Vector3(0, 2.3f, 0), 180);
+        s.Type("drag \"Joystick Attack/Handle\" 0 -100", "play Player \"Sword Attack 1\"", "wait 0.1");
+        GameObject big = Spawn(s, 2, HeroAt(s) + new Vector3(0, -2.3f, 0));
         s.Type("wait 0.2");
         Assert.Contains("Hit", big.GetComponent<Animator>().triggers);
         Assert.Equal(5, manager.playerHP);
 
         Vector3 boss = s.Find("Boss").transform.position;
-        s.Find("Player").transform.position = boss - new Vector3(0, 3.2f, 0);
-        GameObject small = Spawn(s, 1, HeroAt(s) + new Vector3(0, 1.8f, 0), 180);
-        s.Type("wait 0.1");
-        Assert.True(small.GetComponent<Rigidbody2D>().velocity.y > 0);
+        s.Find("Player").transform.position = boss - new Vector3(3.2f, 0, 0);
+        s.Type("drag \"Joystick Attack/Handle\" 100 0", "wait 0.05", "release \"Joystick Attack/Handle\"");
+        GameObject small = Spawn(s, 1, HeroAt(s) + new Vector3(1.8f, 0, 0), 90);
+        s.Type("wait 0.05");
+        Assert.True(small.GetComponent<Rigidbody2D>().velocity.x > 0);
         s.Type("wait 0.5");
         Assert.True(s.Get<BossController>("Boss").isStunned);
         Assert.InRange(100000 - manager.bossHP, 150, 450);
@@ -75,7 +76,16 @@ public class FightTests
         Session s = MainRoomTests.Fight();
         GameManager manager = s.Get<GameManager>("Game Manager");
         PlayerController hero = s.Get<PlayerController>("Player");
-        GameObject puddle = Spawn(s, 24, HeroAt(s));
+        s.Get<BossController>("Boss").curBossState.ChoiseOfAction(new bsSlowingPuddle());
+        s.Type("event Boss CallSkillAnimationAction");
+        VolcanicRuneShellController shell = s.Get<VolcanicRuneShellController>("Slowing Puddle Shell(Clone)");
+        s.Type("wait 2");
+        Vector3 burst = shell.transform.position;
+        Assert.True((burst - shell.aimPos).magnitude < 1);
+        s.Type("wait 0.5", "event \"Slowing Puddle Shell(Clone)\" CreateRune");
+        Assert.Equal(burst, shell.transform.position);
+        Assert.Equal(burst, s.Find("Slowing Puddle(Clone)").transform.position);
+        s.Find("Player").transform.position = burst;
         s.Type("wait 0.1");
         Assert.Equal(2.4f, hero.defaultSpeed, 3);
         s.Type("event \"Slowing Puddle(Clone)\" DestroyThis");

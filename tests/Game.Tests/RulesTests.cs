@@ -114,6 +114,30 @@ public class RulesTests
     }
 
     [Fact]
+    public void TheSwordMeetsShellsOnTheSideItFacesOnly()
+    {
+        Session s = MainRoomTests.Fight();
+        GameManager manager = s.Get<GameManager>("Game Manager");
+        foreach (Vector2 aim in new[] { Vector2.up, Vector2.down, Vector2.left, Vector2.right })
+        {
+            s.Type("drag \"Joystick Attack/Handle\" " + (int)(aim.x * 100) + " " + (int)(aim.y * 100), "play Player \"Sword Attack 1\"", "wait 0.1");
+            int hp = manager.playerHP;
+            float angle = Mathf.Atan2(-aim.y, -aim.x) * Mathf.Rad2Deg - 90f;
+            Vector3 hero = new Vector3(0, -1.5f, 0);
+            s.Find("Player").transform.position = hero;
+            Rigidbody2D met = FightTests.Spawn(s, 1, hero + (Vector3)aim * 1.8f, angle).GetComponent<Rigidbody2D>();
+            s.Type("wait 0.05");
+            Assert.True(Vector2.Dot(met.velocity, aim) > 0);
+            Assert.Equal(hp, manager.playerHP);
+            FightTests.Spawn(s, 1, hero - (Vector3)aim * 1.8f, angle + 180f);
+            s.Type("wait 0.3", "release \"Joystick Attack/Handle\"");
+            Assert.Equal(hp - 1, manager.playerHP);
+            manager.playerIsInvulnerable = false;
+        }
+        s.NoErrors();
+    }
+
+    [Fact]
     public void BossHealthBarTextAndWidth()
     {
         Session s = new Session("Main Room");

@@ -71,13 +71,18 @@ public class StageTests
     }
 
     [Fact]
-    public void R6_WithNoVideoTheReliveButtonStays()
+    public void R6_WithNoVideoTheReliveButtonStaysAndTheAdButtonIsLocked()
     {
         Session s = MainRoomTests.Fight(new Session(null, true));
-        s.Type("click \"Kill Player\"", "event Player CreateRewardWindow");
+        s.Type("click \"Kill Player\"", "event Player CreateRewardWindow", "click \"Choose Reward Window(Clone)/Window/Box 1\"");
         PlayerPrefs.SetInt("Rune Balance", 0);
         s.Type("click \"Choose Reward Window(Clone)/Window/Close Button\"");
         Assert.DoesNotContain("Turn Off", s.Get<Animator>("Relive Button").triggers);
+        s.Type("event \"Choose Reward Window(Clone)/Window\" DestroyForParent", "event Player CreateRewardWindow");
+        Assert.Contains("Turn On", s.Get<Animator>("Show Ad Button").triggers);
+        Assert.False(s.Get<Button>("Show Ad Button").interactable);
+        s.Type("click \"Show Ad Button\"");
+        Assert.Throws<HostError>(() => s.Find("Choose Reward Window(Clone)"));
         s.NoErrors();
     }
 

@@ -68,6 +68,7 @@ public class StartRoomTests
         Assert.False(s.Get<PlayerController>("Player").canAttack);
         WalkTo(s, new Vector2(-4, 1.5f));
         Assert.False(s.Get<PlayerController>("Player").canAttack);
+        Assert.False(s.Find("Fireballs Spawn Point").activeSelf);
         s.Type("play Chest \"Opened Idle\"", "wait 0.1");
         Assert.True(s.Get<PlayerController>("Player").canAttack);
         Assert.True(s.Get<Button>("Attack Type").interactable);

@@ -1,6 +1,7 @@
 // Stands in for the Appodeal SDK's ad network: no network is reached. Initialize marks the asked ad
-// types loaded, a rewarded video only while noRewardedVideo is off; a loaded rewarded video plays at
-// once to its end, and a loaded banner is only logged.
+// types loaded, a rewarded video only while noRewardedVideo is off; while it is on, the rewarded
+// video fails to load, which the listener hears at initialize and each time one is set. A loaded
+// rewarded video plays at once to its end, and a loaded banner is only logged.
 using AppodealAds.Unity.Common;
 using UnityEngine;
 
@@ -67,6 +68,10 @@ namespace AppodealAds.Unity.Android
         public void setRewardedVideoCallbacks(IRewardedVideoAdListener listener)
         {
             rewardedVideoListener = listener;
+            if (noRewardedVideo && listener != null)
+            {
+                listener.onRewardedVideoFailedToLoad();
+            }
         }
     }
 }

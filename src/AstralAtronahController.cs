@@ -111,6 +111,7 @@ public class AstralAtronahController : Enemy {
         anim.SetTrigger("Explosion");
         rig2D.isKinematic = true;
         StopCoroutine("UpdateMoveDirOblique");
+        StopCoroutine("ShotArrows");
         rig2D.MovePosition(transform.position);
     }
 

@@ -38,7 +38,7 @@ public class CameraFollow : MonoBehaviour
     {
         if (!deathCameraMode && !pauseCameraMode && !cinematicCameraMode && !finalCameraMode)
         {
-            newCamPos = (playerTransform.position + bossTransform.position) / 3.0f;
+            newCamPos = (playerTransform.position + bossTransform.position) / 2.0f;
             transform.position = Vector3.Lerp(transform.position, new Vector3(newCamPos.x, newCamPos.y + yOffset, transform.position.z), Time.deltaTime * 5f);
             Camera.main.orthographicSize = Mathf.Lerp(Camera.main.orthographicSize, Mathf.Clamp(minSize + (maxSize - minSize) * (playerTransform.position - bossTransform.position).magnitude / 14.0f, minSize, maxSize), Time.deltaTime * 2f);
         }

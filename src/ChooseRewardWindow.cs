@@ -28,6 +28,7 @@ public class ChooseRewardWindow : MonoBehaviour
         else
         {
             bossController = FindObjectOfType<BossController>();
+            inputManager = FindObjectOfType<InputManager>();
             if (isAdReward)
             {
                 baseReward = 30;                                       // фиксированная награда

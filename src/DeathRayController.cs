@@ -51,7 +51,7 @@ public class DeathRayController : MonoBehaviour
 		{
 			RaycastHit2D ray = Physics2D.Raycast (transform.position, transform.rotation * Vector3.up, 20f, 512);
 
-			if (ray.collider.transform.tag != "Default")
+			if (ray.collider != null && ray.collider.transform.tag != "Default")
 			{
 			distance = (new Vector3 (ray.point.x, ray.point.y, 0) - transform.position).magnitude;					//Получить новое расстояние;
 

@@ -29,6 +29,7 @@ public class DestroyerWithDelay : MonoBehaviour
             timerDelay -= Time.deltaTime;
             if (timerDelay <= 0f)
             {
+                timerDelay = delay;
                 poolManager.DestroyPooledObject(transform.parent.gameObject);
             }
         }

@@ -46,8 +46,9 @@ public class FireAtronahController : Enemy
 			rig2D.MovePosition (transform.position + moveDirection * moveSpeed * Time.deltaTime);		//Двигать;
 
 			float dist = (transform.position - playerTransform.position).magnitude;
-			if (dist < 1.2f)
+			if (dist < 1.2f && !isDead)
 			{
+				isDead = true;
 				gameManager.DamagePlayer(1);
 				Explosion ();
 			}

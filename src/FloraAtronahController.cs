@@ -155,6 +155,7 @@ public class FloraAtronahController : Enemy
 		anim.SetTrigger ("Explosion");			//Добвить анимацю смерти;
 		rig2D.isKinematic = true;				//Теперь Атронах неподвижен;
 		StopCoroutine ("UpdateMoveDirOblique");	//Обновление направления не нужно;
+		StopCoroutine ("HealingCycle");			//Лечение тоже;
 		rig2D.MovePosition (transform.position);//Отмена действия последней (перед уничтожением Атронаха) операция толчка (движение с объектом замирает);
 	}
 

@@ -281,6 +281,10 @@ public class GameManager : MonoBehaviour
                     yield return new WaitForSeconds(0.11f);
                 }
             }            
+            else
+            {
+                yield return new WaitForSeconds(i % 2 == 0 ? 0.22f : 0.11f);
+            }
         }
     }
 

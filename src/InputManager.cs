@@ -360,9 +360,9 @@ public class InputManager : MonoBehaviour, IRewardedVideoAdListener
             }
             else
             {
-                // Adds one hundredth of the score each step. scoreText must already hold an
+                // Adds one fiftieth of the score each step. scoreText must already hold an
                 // integer when the coroutine starts, or int.Parse throws.
-                UIPlayerDeathElements.scoreText.text = ((int)((int.Parse(UIPlayerDeathElements.scoreText.text)) + (_gameManager.playerScore / 100f))).ToString();
+                UIPlayerDeathElements.scoreText.text = ((int)((int.Parse(UIPlayerDeathElements.scoreText.text)) + (_gameManager.playerScore / 50f))).ToString();
                 // Each step adds a fiftieth of the final fill; a score of 400000 gives a target of
                 // 0.5 and 0.01 per step.
                 curScoreFilling += (scoreBarFillingPercent / 50);
@@ -675,13 +675,12 @@ public class InputManager : MonoBehaviour, IRewardedVideoAdListener
 
     public void onRewardedVideoFinished(int amount, string name)
     {
-
+        // Runs only for a video watched to its end, and opens the ad-flagged reward window.
+        ShowRewardWindow(true);
     }
 
     public void onRewardedVideoClosed()
     {
-        // Runs on every close, whether or not the video was finished, and opens the ad-flagged
-        // reward window.
-        ShowRewardWindow(true);
+
     }
 }

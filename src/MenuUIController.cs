@@ -69,7 +69,7 @@ public class MenuUIController : MonoBehaviour, IRewardedVideoAdListener
 		AdManager.InitializeAds ();
 		rewardedVideoLoadTimer = 60f;
 
-		if ( gameInfoSaver != null && !gameInfoSaver.firstOpenMainMenu && PlayerPrefs.GetInt ( "Show Ad In Menu", 0 ) == 1 )
+		if ( gameInfoSaver != null && !gameInfoSaver.firstOpenMainMenu && PlayerPrefs.GetInt ( "Show Ad In Menu", 0 ) >= 1 )
 		{
 			showAdInMenu = true;
 			adInMenuTimer = 1f;
@@ -179,8 +179,6 @@ public class MenuUIController : MonoBehaviour, IRewardedVideoAdListener
 		PlayerPrefs.DeleteKey ( "Player Move Speed Level" );
 		PlayerPrefs.DeleteKey ( "Player Dash Cooldown Level" );
 		PlayerPrefs.DeleteKey ( "New Player Game Number" );
-
-		PlayerPrefs.DeleteAll ();
 	}
 
 	public void ResetUltimates ()
@@ -249,11 +247,11 @@ public class MenuUIController : MonoBehaviour, IRewardedVideoAdListener
 	
 	public void onRewardedVideoClosed()
 	{
-		GetReward ();
 	}
 	
 	public void onRewardedVideoFinished(int amount, string name)
 	{
+		GetReward ();
 	}
 
 }

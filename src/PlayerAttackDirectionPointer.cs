@@ -30,9 +30,9 @@ public class PlayerAttackDirectionPointer : MonoBehaviour {
 						TurnOn();
 						return;
 					}
-				sprite.transform.localPosition = new Vector3(0, defaultMagicAttacksDistanceToSprite, 0);
-				TurnOff();
 			}
+			sprite.transform.localPosition = new Vector3(0, defaultMagicAttacksDistanceToSprite, 0);
+			TurnOff();
 		}
 			else
 			{
@@ -53,10 +53,10 @@ public class PlayerAttackDirectionPointer : MonoBehaviour {
 						TurnOn();
 						return;
 					}
-					sprite.transform.localPosition = new Vector3(0, defaultSwordAttacksDistanceToSprite, 0);
-					TurnOff();
 				}
 			}
+			sprite.transform.localPosition = new Vector3(0, defaultSwordAttacksDistanceToSprite, 0);
+			TurnOff();
 		}
 	}
 

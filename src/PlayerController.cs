@@ -600,6 +600,7 @@ public class PlayerController : MonoBehaviour
     //Рывок.
     void Dash ()
     {
+        bool dashWasOn = dash;
         dash = _curAnimatorStateInfo.IsName ("Dash");
 
         //При анимации рывка перс рывком движется в определённом направлени.
@@ -639,10 +640,10 @@ public class PlayerController : MonoBehaviour
             }
 
             else
-            if (!playerShellCollider.gameObject.activeSelf)
+            if (dashWasOn && !playerShellCollider.gameObject.activeSelf)
             {
-                // Runs once after the dash state ends, because it re-enables the collider that its
-                // own check looks for. The tint then depends on the ultimate settings.
+                // Runs once, on the step after the dash state ends, not while the dash trigger waits
+                // for its transition. The tint then depends on the ultimate settings.
                 playerShellCollider.gameObject.SetActive (true);
                 gameManager.playerIsInvulnerable = false;
 

@@ -172,7 +172,7 @@ public class PlayerUltimateSettings : MonoBehaviour {
 		StartCoroutine ("GodlikeMode");
 		ultimateUITimer.gameObject.SetActive (true);
 		usingUltTimer = true;
-		ultTimerTime = 7f;
+		ultTimerTime = 10f;
 	}
 
 

@@ -46,6 +46,7 @@ public class SlowingPuddle : MonoBehaviour
 		{
 			player.RemoveSlowdown ();
 			particles.gameObject.SetActive(false);
+			playerIsSlowedByThisPuddle = false;
 		}
 	}
 

@@ -103,7 +103,7 @@ public class StdEnemyShell : MonoBehaviour
 		{
 			existenceTimer -= Time.deltaTime;
 
-			if (existenceTimer < 0)
+			if (existenceTimer < 0 && !_rigidbody2D.isKinematic)
 			{
 				Explosion ();
 			}

@@ -32,7 +32,7 @@ public class UpgradeStatButton : MonoBehaviour
 		upgradeInfoWindow = FindObjectOfType < UpgradeInfoWindow > () as UpgradeInfoWindow;
 		anim = GetComponent < Animator > ();
 
-		curUpgradeLevel = PlayerPrefs.GetInt ( statNameForPlayerPrefs );
+		curUpgradeLevel = PlayerPrefs.GetInt ( statNameForPlayerPrefs, 1 );
 		UpdateUpgradeLevelDisplay ();
 	}
 

@@ -46,7 +46,6 @@ public class bsDeathRay : BossSkill
         boss.anim.SetInteger("Skill Number", 11);
         boss.anim.SetTrigger("Skill");
         boss.blockBossTurn = true;
-        ray = new GameObject();
         //Изначальное направление луча - в сторону игрока.
         rayDirection = (player.transform.position - boss.transform.position).normalized;
         fullTimeOfSkill = Random.Range(3f, 6f);
@@ -98,7 +97,7 @@ public class bsDeathRay : BossSkill
         try
         {
             ray.transform.GetChild(0).GetComponent<Animator>().SetTrigger("Death Ray Stop");
-            if (boss.anim.GetBool("Skill Event Message"))
+            if (!boss.anim.GetBool("Skill Event Message"))
                 boss.anim.SetTrigger("Skill Event Message");
         }
         catch { }

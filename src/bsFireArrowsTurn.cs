@@ -80,7 +80,7 @@ public class bsFireArrowsTurn : BossSkill
 
     public override void EndSkill()
     {
-        if (boss.anim.GetBool("Skill Event Message"))
+        if (!boss.anim.GetBool("Skill Event Message"))
             boss.anim.SetTrigger("Skill Event Message");
         base.EndSkill();
     }

@@ -34,7 +34,7 @@ public class bsFireBarrier : BossSkill
 		SkillParameters skillParameters = BossSkill.skillSettings["Fire Barrier"];
 		fireSpawnDelay = skillParameters["Fire Spawn Delay"].CurrentValue;
 		bossAnimationSpeed = skillParameters["Boss Anim Speed"].CurrentValue;
-		distanceBetweenFireTiles = 0.9f;
+		distanceBetweenFireTiles = distance;
 		createOnlyOneBarrier = onlyOneBarrier;
 		functionIsCalled = false;
 	}
@@ -68,6 +68,7 @@ public class bsFireBarrier : BossSkill
 			if (createOnlyOneBarrier)
 			{
 				primaryDirection = (player.transform.position - boss.transform.position).normalized;
+				nextFireSpawnPos = boss.transform.position + primaryDirection * 2f;
 				Camera.main.GetComponent<MainCameraShaking>().AddImpulse(Vector3.up, 4f);
 				boss.StartCoroutine(CreateFireLine());
 				functionIsCalled = true;
@@ -85,6 +86,8 @@ public class bsFireBarrier : BossSkill
 			float playerAngle = Mathf.Atan2(primaryDirection.y, primaryDirection.x) * 57.29578f;
 			directionOf1Barrier = Quaternion.AngleAxis(playerAngle + 110f, Vector3.forward) * Vector3.down;
 			directionOf2Barrier = Quaternion.AngleAxis(playerAngle + 70f, Vector3.forward) * Vector3.down;
+			nexFireSpawnPosForBarrier1 = boss.transform.position + directionOf1Barrier * 2f;
+			nexFireSpawnPosForBarrier2 = boss.transform.position + directionOf2Barrier * 2f;
 			Camera.main.GetComponent<MainCameraShaking>().AddImpulse(Vector3.up, 6f);
 			boss.StartCoroutine(CreateFireLineForBarrier1());
 			boss.StartCoroutine(CreateFireLineForBarrier2());

@@ -34,6 +34,7 @@ public class bsFireWallWithEmptyPart : BossSkill
 			if (countOfFireWallCount == 0)
 			{
 				EndSkill();
+				return;
 			}
 			CreateWall();
 			timer = periodOfCreatingWaves;

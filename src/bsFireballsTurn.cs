@@ -91,7 +91,7 @@ public class bsFireballsTurn : BossSkill
 
 	public override void EndSkill()
 	{
-		if (boss.anim.GetBool("Skill Event Message"))
+		if (!boss.anim.GetBool("Skill Event Message"))
 		{
 			boss.anim.SetTrigger("Skill Event Message");
 		}

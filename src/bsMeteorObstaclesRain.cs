@@ -22,7 +22,6 @@ public class bsMeteorObstaclesRain : BossSkill
 		base.StartSkill();
 		boss.anim.SetInteger("Skill Number", 10);
 		boss.anim.SetTrigger("Skill");
-		boss.StartCoroutine(SpawnMeteors());
 	}
 
 	public override void AnimationAction()

@@ -13,6 +13,8 @@ public class bsMeteorRain : BossSkill
 
 	private float meteorMoveSpeed;
 
+	private Coroutine spawning;
+
 	public bsMeteorRain(int meteorsCount)
 	{
 		numberOfMeteorits = meteorsCount;
@@ -26,14 +28,13 @@ public class bsMeteorRain : BossSkill
 		base.StartSkill();
 		boss.anim.SetInteger("Skill Number", 10);
 		boss.anim.SetTrigger("Skill");
-		boss.StartCoroutine(SpawnMeteors());
 	}
 
 	public override void AnimationAction()
 	{
 		if (!functionIsCalled && boss.curBossState.curBossSkill == this)
 		{
-			boss.StartCoroutine(SpawnMeteors());
+			spawning = boss.StartCoroutine(SpawnMeteors());
 			functionIsCalled = true;
 		}
 	}
@@ -73,7 +74,10 @@ public class bsMeteorRain : BossSkill
 
 	public override void EndSkill()
 	{
-		boss.StopCoroutine("SpawnMeteors");
+		if (spawning != null)
+		{
+			boss.StopCoroutine(spawning);
+		}
 		base.EndSkill();
 	}
 }

@@ -74,7 +74,7 @@ public class bsSpiralShellsTurn : BossSkill
 
     public override void EndSkill()
     {
-        if (boss.anim.GetBool("Skill Event Message"))
+        if (!boss.anim.GetBool("Skill Event Message"))
         {
             boss.anim.SetTrigger("Skill Event Message");
         }

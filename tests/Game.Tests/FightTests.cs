@@ -37,11 +37,16 @@ public class FightTests
         Spawn(s, 15, HeroAt(s) + new Vector3(0, -2, 0));
         s.Type("wait 1.2");
         Assert.Equal(2, manager.playerHP);
-        s.Type("wait 2");
+        s.Type("wait 2", "event \"Run Damage Aura(Clone)\" DestroyThis", "event \"Death Ray(Clone)/Ray Sprite\" DestroyForParent");
         GameObject atronah = Spawn(s, 11, HeroAt(s) + new Vector3(1, 0, 0));
         s.Type("play \"Fire Atronah(Clone)\" Move", "wait 0.1");
         Assert.Equal(1, manager.playerHP);
         Assert.Contains("Explosion", atronah.GetComponent<Animator>().triggers);
+        s.Type("wait 2");
+        Assert.Equal(1, manager.playerHP);
+
+        Spawn(s, 15, new Vector3(0, 30, 0));
+        s.Type("wait 1.2");
         s.NoErrors();
     }
 
@@ -192,6 +197,7 @@ public class FightTests
         Spawn(s, 31, HeroAt(s));
         s.Type("wait 0.1");
         Assert.Equal(1, manager.playerHP);
+        Assert.True(manager.playerIsInvulnerable);
         Assert.Equal(8000, hero.swordDamage);
         Assert.Equal(6000, hero.magicDamage);
         Assert.Equal("Passive Skill", s.Get<Button>("Skill").image.sprite.name);

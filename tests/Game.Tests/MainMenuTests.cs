@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -26,6 +27,8 @@ public class MainMenuTests
         s.Type("wait 0.2", "wait 1.3");
         Assert.Contains("[ads] banner shown", s.Lines);
         Assert.DoesNotContain("Show", s.Get<Animator>("Start Help Window").triggers);
+        s.Type("load \"Main Menu\"", "wait 1.1", "load \"Main Menu\"", "wait 0.5", "load \"Main Menu\"", "wait 1.1");
+        Assert.Equal(2, s.Lines.Count(l => l == "[ads] banner shown"));
         s.NoErrors();
     }
 
@@ -119,6 +122,8 @@ public class MainMenuTests
     public void M5_RewardedVideoOpensTheRewardWindow()
     {
         Session s = new Session();
+        s.Get<MenuUIController>("Menu UI").onRewardedVideoClosed();
+        Assert.Throws<HostError>(() => s.Find("Choose Reward Window(Clone)"));
         s.Type("click \"Down Button\"");
         Assert.True(s.Get<Button>("Reward Button").interactable);
         s.Type("click \"Reward Button\"");
@@ -155,7 +160,7 @@ public class MainMenuTests
         Assert.True(PlayerPrefs.HasKey("Rune Balance"));
         s.Type("click \"Reset Upgrades Button\"");
         Assert.False(PlayerPrefs.HasKey("Player Sword Damage Level"));
-        Assert.False(PlayerPrefs.HasKey("Rune Balance"));
+        Assert.Equal(200, PlayerPrefs.GetInt("Rune Balance"));
         s.NoErrors();
     }
 

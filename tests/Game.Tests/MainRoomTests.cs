@@ -85,6 +85,24 @@ public class MainRoomTests
     }
 
     [Fact]
+    public void R2_MeteorRainsSpawnOnceAndStopWithTheSkill()
+    {
+        Session s = Fight();
+        ObjectPoolerSimple pool = s.Get<ObjectPoolerSimple>("Object Pooler");
+        BossController boss = s.Get<BossController>("Boss");
+        s.Get<GameManager>("Game Manager").playerIsInvulnerable = true;
+        boss.curBossState.ChoiseOfAction(new bsMeteorObstaclesRain(3));
+        s.Type("event Boss CallSkillAnimationAction", "wait 0.05");
+        Assert.Equal(1, pool.pooledElements[21].pooledObjectsList.Count(o => o.activeSelf));
+        boss.curBossState.ChoiseOfAction(new bsMeteorRain(3));
+        s.Type("event Boss CallSkillAnimationAction", "wait 0.05");
+        Assert.Equal(2, pool.pooledElements[7].pooledObjectsList.Count(o => o.activeSelf));
+        s.Type("event Boss EndSkillAnimation", "wait 1.5");
+        Assert.Equal(2, pool.pooledElements[7].pooledObjectsList.Count(o => o.activeSelf));
+        s.NoErrors();
+    }
+
+    [Fact]
     public void R3_HittingTheBoss()
     {
         Session s = Fight();

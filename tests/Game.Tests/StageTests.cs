@@ -71,6 +71,17 @@ public class StageTests
     }
 
     [Fact]
+    public void R6_ARewardWindowClosedUnopenedSwapsToTheAdButton()
+    {
+        Session s = MainRoomTests.Fight(new Session());
+        s.Type("click \"Kill Player\"");
+        PlayerPrefs.SetInt("Rune Balance", 0);
+        s.Type("event Player CreateRewardWindow", "click \"Choose Reward Window(Clone)/Window/Close Button\"");
+        Assert.Contains("Turn On", s.Get<Animator>("Show Ad Button").triggers);
+        s.NoErrors();
+    }
+
+    [Fact]
     public void R6_WithNoVideoTheReliveButtonStaysAndTheAdButtonIsLocked()
     {
         Session s = MainRoomTests.Fight(new Session(null, true));
@@ -185,9 +196,10 @@ public class StageTests
     {
         Session s = MainRoomTests.Fight();
         s.Get<GameManager>("Game Manager").playerIsInvulnerable = true;
+        s.Find("Player").transform.position = new Vector3(4, -5, 0);
         s.Type("wait 3");
         Transform camera = s.Find("Main Camera").transform;
-        Vector3 between = (s.Find("Player").transform.position + s.Find("Boss").transform.position) / 3f + new Vector3(0, 1, 0);
+        Vector3 between = (s.Find("Player").transform.position + s.Find("Boss").transform.position) / 2f + new Vector3(0, 1, 0);
         Assert.True(Vector2.Distance(camera.position, between) < 0.5f);
         Assert.InRange(s.Get<Camera>("Main Camera").orthographicSize, 4.5f, 8f);
         s.Type("event Boss CreateImpactWave");

@@ -33,7 +33,9 @@ public class StartRoomTests
         s.Type("drag \"Joystick Move/Handle\" 100 0", "wait 0.5");
         Assert.InRange(s.Find("Player").transform.position.x, 2.8f, 3.2f);
         Assert.Equal(1f, s.Get<Animator>("Player").GetFloat("Velocity X"));
-        s.Type("play Player \"Unarmed Move\"", "click Dash", "play Player Dash", "wait 0.1");
+        s.Type("play Player \"Unarmed Move\"", "click Dash", "wait 0.05");
+        Assert.True(s.Get<GameManager>("Game Manager").playerIsInvulnerable);
+        s.Type("play Player Dash", "wait 0.1");
         Assert.False(s.Find("Player/Player Shell Collision").activeSelf);
         Assert.True(s.Get<GameManager>("Game Manager").playerIsInvulnerable);
         Assert.False(s.Get<Button>("Dash").interactable);

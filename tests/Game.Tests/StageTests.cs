@@ -56,6 +56,8 @@ public class StageTests
         s.Type("event Player CreateRewardWindow");
         Assert.Contains("Turn Off", s.Get<Animator>("Relive Button").triggers);
         Assert.Contains("Turn On", s.Get<Animator>("Show Ad Button").triggers);
+        s.Get<InputManager>("Input Manager").onRewardedVideoClosed();
+        Assert.Throws<HostError>(() => s.Find("Choose Reward Window(Clone)"));
         s.Type("click \"Show Ad Button\"");
         Assert.True(s.Find("Choose Reward Window(Clone)/Window").GetComponent<ChooseRewardWindow>().isAdReward);
         int adCost = int.Parse(s.Get<Text>("Choose Reward Window(Clone)/Window/Box 2/Cost Text").text);

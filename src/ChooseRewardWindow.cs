@@ -105,7 +105,6 @@ public class ChooseRewardWindow : MonoBehaviour
         soundManager.PlaySound(1);
         if (Application.loadedLevelName == "Main Room")
         {
-            inputManager = FindObjectOfType<InputManager>();
             inputManager.UpdateRuneBalanceInfoText();
 
             bossController.countOfStagesWhichRewardReceived = bossController.numOfCurState;

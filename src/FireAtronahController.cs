@@ -50,7 +50,6 @@ public class FireAtronahController : Enemy
 			{
 				isDead = true;
 				gameManager.DamagePlayer(1);
-				Explosion ();
 			}
 
 			if (player.playerHasMadeSwordAttackToNotBossEnemy == true && player.attackDirectionPointer.TargetInSwordAttackArea (transform.position))

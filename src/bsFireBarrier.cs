@@ -49,15 +49,6 @@ public class bsFireBarrier : BossSkill
 		}
 		boss.anim.SetInteger("Skill Number", 3);
 		boss.anim.SetTrigger("Skill");
-		if (createOnlyOneBarrier)
-		{
-			nextFireSpawnPos = boss.transform.position + primaryDirection * 2f;
-		}
-		else
-		{
-			nexFireSpawnPosForBarrier1 = boss.transform.position + directionOf1Barrier * 2f;
-			nexFireSpawnPosForBarrier2 = boss.transform.position + directionOf2Barrier * 2f;
-		}
 		boss.anim.speed = bossAnimationSpeed;
 	}
 

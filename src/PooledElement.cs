@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum PlayerSwordInteractionMode
-{
-    Reflection,
-    Destruction,
-    Nothing
-}
 [System.Serializable]
 public struct PooledElement
 {

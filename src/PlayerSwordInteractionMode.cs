@@ -1,0 +1,6 @@
+public enum PlayerSwordInteractionMode
+{
+    Reflection,
+    Destruction,
+    Nothing
+}

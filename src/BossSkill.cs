@@ -16,7 +16,7 @@ public abstract class BossSkill {
     private PlayerController _player;
     private ObjectPoolerSimple _poolManager;
     private ChangingSortingLayers _sortLayersManager;
-    private static SkillsSettings _skillProperties;
+    private static SkillsSettings _skillSettings;
 
     protected BossController boss {
         // Looks the controller up in the scene on first use and caches it; if none exists, each
@@ -58,10 +58,10 @@ public abstract class BossSkill {
 
     protected static SkillsSettings skillSettings {
         get {
-            if (_skillProperties == null) {
-                _skillProperties = Object.FindObjectOfType<SkillsSettings>();
+            if (_skillSettings == null) {
+                _skillSettings = Object.FindObjectOfType<SkillsSettings>();
             }
-            return _skillProperties;
+            return _skillSettings;
         }
     }
 
@@ -99,7 +99,7 @@ public abstract class BossSkill {
         } else {
             direction = (vDiff).normalized;
         }
-        float angle = Mathf.Atan2(direction.y, direction.x) * 57.29578f;
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 
         GameObject newObj = poolManager.GetPooledObject(idxOfObjectFromPoolManager);
         newObj.transform.position = castPos;

@@ -27,11 +27,11 @@ public class bsFireBarrier : BossSkill
 
 	private Vector3 nexFireSpawnPosForBarrier2;
 
-	private bool flag;
+	private bool fireLineStarted;
 
 	public bsFireBarrier(bool onlyOneBarrier, float spawnDelay = 0.1f, float distance = 0.9f)
 	{
-		SkillParameters skillParameters = BossSkill.skillSettings["Fire Barrier"];
+		SkillParameters skillParameters = skillSettings["Fire Barrier"];
 		fireSpawnDelay = skillParameters["Fire Spawn Delay"].CurrentValue;
 		bossAnimationSpeed = skillParameters["Boss Anim Speed"].CurrentValue;
 		distanceBetweenFireTiles = distance;
@@ -63,18 +63,18 @@ public class bsFireBarrier : BossSkill
 				Camera.main.GetComponent<MainCameraShaking>().AddImpulse(Vector3.up, 4f);
 				boss.StartCoroutine(CreateFireLine());
 				functionIsCalled = true;
-				if (!flag)
+				if (!fireLineStarted)
 				{
 					Debug.LogError("Корутин bsFireBarrier не вызвался по непонятным причинам!");
 				}
 				else
 				{
-					flag = false;
+					fireLineStarted = false;
 				}
 				return;
 			}
 			primaryDirection = (player.transform.position - boss.transform.position).normalized;
-			float playerAngle = Mathf.Atan2(primaryDirection.y, primaryDirection.x) * 57.29578f;
+			float playerAngle = Mathf.Atan2(primaryDirection.y, primaryDirection.x) * Mathf.Rad2Deg;
 			directionOf1Barrier = Quaternion.AngleAxis(playerAngle + 110f, Vector3.forward) * Vector3.down;
 			directionOf2Barrier = Quaternion.AngleAxis(playerAngle + 70f, Vector3.forward) * Vector3.down;
 			nexFireSpawnPosForBarrier1 = boss.transform.position + directionOf1Barrier * 2f;
@@ -88,7 +88,7 @@ public class bsFireBarrier : BossSkill
 
 	private IEnumerator CreateFireLine()
 	{
-		flag = true;
+		fireLineStarted = true;
 		while (nextFireSpawnPos.x > -5.5f && nextFireSpawnPos.x < 5.5f && nextFireSpawnPos.y > -5.5f && nextFireSpawnPos.y < 4.7f)
 		{
 			nextFireSpawnPos += primaryDirection * distanceBetweenFireTiles;

@@ -16,7 +16,7 @@ public class bsFireWallWithEmptyPart : BossSkill
 	{
 		functionIsCalled = false;
 		countOfFireWallCount = wavesCount;
-		SkillParameters skillParameters = BossSkill.skillSettings["Fire Wall With Empty Part"];
+		SkillParameters skillParameters = skillSettings["Fire Wall With Empty Part"];
 		periodOfCreatingWaves = skillParameters["Walls Spawn Delay"].CurrentValue;
 		wallMoveSpeed = skillParameters["Wall Move Speed"].CurrentValue;
 	}

@@ -21,7 +21,7 @@ public class bsFireballsTurn : BossSkill
 		functionCallsCount = 0;
 		maxFireballsCount = Random.Range(5, 20);
 		curFireballsCount = 0;
-		SkillParameters skillParameters = BossSkill.skillSettings["Fireballs Turn"];
+		SkillParameters skillParameters = skillSettings["Fireballs Turn"];
 		shellMoveSpeed = skillParameters["Shell Move Speed"].CurrentValue;
 		bossAnimSpeed = skillParameters["Boss Anim Speed"].CurrentValue;
 	}
@@ -31,7 +31,7 @@ public class bsFireballsTurn : BossSkill
 		functionCallsCount = 0;
 		maxFireballsCount = fireballsCount;
 		curFireballsCount = 0;
-		SkillParameters skillParameters = BossSkill.skillSettings["Fireballs Turn"];
+		SkillParameters skillParameters = skillSettings["Fireballs Turn"];
 		shellMoveSpeed = skillParameters["Shell Move Speed"].CurrentValue;
 		bossAnimSpeed = skillParameters["Boss Anim Speed"].CurrentValue;
 	}

@@ -11,7 +11,7 @@ public class bsIdle : BossSkill
 
 	public bsIdle()
 	{
-		timeIdle = BossSkill.skillSettings["Idle"]["Duration"].CurrentValue;
+		timeIdle = skillSettings["Idle"]["Duration"].CurrentValue;
 	}
 
 	public override void StartSkill()

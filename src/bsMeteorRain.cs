@@ -18,7 +18,7 @@ public class bsMeteorRain : BossSkill
 	public bsMeteorRain(int meteorsCount)
 	{
 		numberOfMeteorits = meteorsCount;
-		SkillParameters skillParameters = BossSkill.skillSettings["Meteor Rain"];
+		SkillParameters skillParameters = skillSettings["Meteor Rain"];
 		spawnDelay = skillParameters["Meteors Spawn Delay"].CurrentValue;
 		meteorMoveSpeed = skillParameters["Meteor Move Speed"].CurrentValue;
 	}
@@ -67,8 +67,8 @@ public class bsMeteorRain : BossSkill
 		}
 		GameObject pooledObject = poolManager.GetPooledObject(7);
 		pooledObject.transform.position = new Vector3(Mathf.Clamp(spawnPos.x, -5.2f, 5.2f), Mathf.Clamp(spawnPos.y, -6.2f, 3.2f), 0f);
-		Transform transform = pooledObject.transform.FindChild("Meteor Shell");
-		transform.GetComponent<Mover>().speed = meteorMoveSpeed;
+		Transform meteorShell = pooledObject.transform.FindChild("Meteor Shell");
+		meteorShell.GetComponent<Mover>().speed = meteorMoveSpeed;
 		pooledObject.SetActive(true);
 	}
 

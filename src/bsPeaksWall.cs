@@ -34,15 +34,15 @@ public class bsPeaksWall : BossSkill
 		lastPeakPos = new Vector3[countOfWalls];
 		lastPeakDirection = new float[countOfWalls];
 		wallsCount = countOfWalls;
-		peaksSpawnDelay = BossSkill.skillSettings["Peaks Wall"]["Peaks Spawn Delay"].CurrentValue;
+		peaksSpawnDelay = skillSettings["Peaks Wall"]["Peaks Spawn Delay"].CurrentValue;
 		if (startPoses == null)
 		{
-			float angleStep = 360f / (float)countOfWalls;
+			float angleStep = 360f / countOfWalls;
 			Vector3 toPlayer = (boss.gameManager.player.transform.position - boss.transform.position).normalized;
-			float startAngle = Mathf.Atan2(toPlayer.y, toPlayer.x) * 57.29578f - 90f;
+			float startAngle = Mathf.Atan2(toPlayer.y, toPlayer.x) * Mathf.Rad2Deg - 90f;
 			for (int i = 0; i < countOfWalls; i++)
 			{
-				float angle = startAngle + angleStep * (float)i;
+				float angle = startAngle + angleStep * i;
 				lastPeakDirection[i] = angle;
 				lastPeakPos[i] = boss.transform.position + toPlayer;
 				packSize[i] = 3;
@@ -52,7 +52,7 @@ public class bsPeaksWall : BossSkill
 		for (int j = 0; j < countOfWalls; j++)
 		{
 			Vector3 toPlayerFromStart = (boss.gameManager.player.transform.position - startPoses[j]).normalized;
-			float playerAngle = Mathf.Atan2(toPlayerFromStart.y, toPlayerFromStart.x) * 57.29578f;
+			float playerAngle = Mathf.Atan2(toPlayerFromStart.y, toPlayerFromStart.x) * Mathf.Rad2Deg;
 			lastPeakDirection[j] = playerAngle - 90f;
 			lastPeakPos[j] = startPoses[j] + toPlayerFromStart * 0.3f;
 			packSize[j] = 3;
@@ -88,7 +88,7 @@ public class bsPeaksWall : BossSkill
 			{
 				packSize[wallIdx] = Random.Range(3, 7);
 				packDeviation[wallIdx] = Random.Range(-180, 180);
-				peakDeviation[wallIdx] = packDeviation[wallIdx] / (float)packSize[wallIdx];
+				peakDeviation[wallIdx] = packDeviation[wallIdx] / packSize[wallIdx];
 				i = 0;
 			}
 			CreateNextPeak(ref lastPeakPos[wallIdx], ref lastPeakDirection[wallIdx], peakDeviation[wallIdx], 1f);

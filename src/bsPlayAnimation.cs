@@ -9,7 +9,7 @@ public class bsPlayAnimation : BossSkill
 	public bsPlayAnimation(int num)
 	{
 		skillNumber = num;
-		animSpeed = BossSkill.skillSettings["Play Animation"]["Boss Anim Speed"].CurrentValue;
+		animSpeed = skillSettings["Play Animation"]["Boss Anim Speed"].CurrentValue;
 	}
 
 	public override void StartSkill()

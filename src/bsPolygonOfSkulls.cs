@@ -39,7 +39,7 @@ public class bsPolygonOfSkulls : BossSkill
 					pooledObject2.transform.position = (verts[i] + verts[i + 1]) / 2f;
 					pooledObject2.transform.localScale = new Vector3(deltaPos.magnitude / 3f, 1f, 1f);
 					deltaPos.Normalize();
-					pooledObject2.transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(deltaPos.y, deltaPos.x) * 57.29578f);
+					pooledObject2.transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(deltaPos.y, deltaPos.x) * Mathf.Rad2Deg);
 				}
 				else
 				{
@@ -47,7 +47,7 @@ public class bsPolygonOfSkulls : BossSkill
 					pooledObject2.transform.position = (verts[i] + verts[0]) / 2f;
 					pooledObject2.transform.localScale = new Vector3((verts[i] - verts[0]).magnitude / 3f, 1f, 1f);
 					deltaPos2.Normalize();
-					pooledObject2.transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(deltaPos2.y, deltaPos2.x) * 57.29578f);
+					pooledObject2.transform.rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(deltaPos2.y, deltaPos2.x) * Mathf.Rad2Deg);
 				}
 				pooledObject2.SetActive(true);
 			}

@@ -35,7 +35,7 @@ public class bsRun : BossSkill
 			primaryPlayerPos = player.transform.position;
 		}
 		bossDust = boss.transform.FindChild("Dust").GetComponent<ParticleSystem>();
-		accelerationCoefficent = BossSkill.skillSettings["Run"]["Boss Running Acceleration"].CurrentValue;
+		accelerationCoefficent = skillSettings["Run"]["Boss Running Acceleration"].CurrentValue;
 	}
 
 	public override void UpdateSkill()

@@ -11,7 +11,7 @@ public class bsSlowingPuddle : BossSkill
 	public bsSlowingPuddle()
 	{
 		functionIsCalled = false;
-		shellMoveSpeed = BossSkill.skillSettings["Slowing Puddle"]["Shell Move Speed"].CurrentValue;
+		shellMoveSpeed = skillSettings["Slowing Puddle"]["Shell Move Speed"].CurrentValue;
 	}
 
 	public override void StartSkill()
@@ -22,9 +22,9 @@ public class bsSlowingPuddle : BossSkill
 		Vector2 randomOffset = Random.insideUnitCircle.normalized * 2f;
 		Vector3 predictedPos = player.transform.position + player._movement * player.speed * 3f + new Vector3(randomOffset.x, randomOffset.y);
 		puddlePos = new Vector3(Mathf.Clamp(predictedPos.x, -5.5f, 5.5f), Mathf.Clamp(predictedPos.y, -6f, 3f), 0f);
-		Vector3 normalized = (puddlePos - boss.transform.position).normalized;
-		boss.anim.SetFloat("Velocity X", normalized.x);
-		boss.anim.SetFloat("Velocity Y", normalized.y);
+		Vector3 puddleDir = (puddlePos - boss.transform.position).normalized;
+		boss.anim.SetFloat("Velocity X", puddleDir.x);
+		boss.anim.SetFloat("Velocity Y", puddleDir.y);
 		boss.blockBossTurn = true;
 	}
 
@@ -55,15 +55,15 @@ public class bsSlowingPuddle : BossSkill
 			{
 				shellOffset = spawnPoints.FindChild("Left Shell Spawn Point").localPosition;
 			}
-			Vector3 normalized = (puddlePos - boss.transform.position).normalized;
-			float angle = Mathf.Atan2(normalized.y, normalized.x) * 57.29578f;
+			Vector3 puddleDir = (puddlePos - boss.transform.position).normalized;
+			float angle = Mathf.Atan2(puddleDir.y, puddleDir.x) * Mathf.Rad2Deg;
 			GameObject pooledObject = poolManager.GetPooledObject(25);
 			pooledObject.transform.position = boss.transform.position + shellOffset;
 			pooledObject.transform.rotation = Quaternion.Euler(0f, 0f, angle - 90f);
 			pooledObject.SetActive(true);
-			VolcanicRuneShellController component = pooledObject.GetComponent<VolcanicRuneShellController>();
-			component.aimPos = puddlePos;
-			component.ChangeSpeed(shellMoveSpeed);
+			VolcanicRuneShellController puddleShell = pooledObject.GetComponent<VolcanicRuneShellController>();
+			puddleShell.aimPos = puddlePos;
+			puddleShell.ChangeSpeed(shellMoveSpeed);
 			functionIsCalled = true;
 		}
 	}

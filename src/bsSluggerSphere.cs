@@ -30,7 +30,7 @@ public class bsSluggerSphere : BossSkill
     public override void AnimationAction()
     {
         if (!functionIsCalled && boss.curBossState.curBossSkill == this) {
-            var shellForce = Vector3.zero;
+            var shellOffset = Vector3.zero;
 
             var animVelX = boss.anim.GetFloat("Velocity X");
             var animVelY = boss.anim.GetFloat("Velocity Y");
@@ -40,26 +40,26 @@ public class bsSluggerSphere : BossSkill
             {
                 if (animVelY >= 0)
                 {
-                    shellForce = spawnPoints.FindChild("Up Shell Spawn Point").localPosition;
+                    shellOffset = spawnPoints.FindChild("Up Shell Spawn Point").localPosition;
                 }
                 else
                 {
-                    shellForce = spawnPoints.FindChild("Down Shell Spawn Point").localPosition;
+                    shellOffset = spawnPoints.FindChild("Down Shell Spawn Point").localPosition;
                 }
             }
             else
             {
                 if (animVelX >= 0)
                 {
-                    shellForce = spawnPoints.FindChild("Right Shell Spawn Point").localPosition;
+                    shellOffset = spawnPoints.FindChild("Right Shell Spawn Point").localPosition;
                 }
                 else
                 {
-                    shellForce = spawnPoints.FindChild("Left Shell Spawn Point").localPosition;
+                    shellOffset = spawnPoints.FindChild("Left Shell Spawn Point").localPosition;
                 }
             }
 
-            var shell = CastEnemyShell(19, boss.transform.position + shellForce, player.transform.position);
+            var shell = CastEnemyShell(19, boss.transform.position + shellOffset, player.transform.position);
             shell.GetComponent<StdEnemyShell>().ChangeSpeed(shellMoveSpeed);
 
             functionIsCalled = true;

@@ -50,15 +50,15 @@ public class bsSpiralShellsTurn : BossSkill
         {
             if (curWavesCount < maxWavesCount)
             {
-                var shellForce = Vector3.zero;
+                var shellOffset = Vector3.zero;
                 Quaternion shellRot;
 
                 var rotStep = 30f;
                 for (int i = 1; i < 13; i++)
                 {
-                    shellRot = Quaternion.Euler(0, 0, 30 / 2 + i * rotStep);
-                    shellForce = shellRot * Vector3.up;
-                    var shell = CastEnemyShell(33, boss.transform.position + shellForce, shellRot);
+                    shellRot = Quaternion.Euler(0, 0, rotStep / 2 + i * rotStep);
+                    shellOffset = shellRot * Vector3.up;
+                    var shell = CastEnemyShell(33, boss.transform.position + shellOffset, shellRot);
                     shell.GetComponent<StdEnemyShell>().ChangeSpeed(shellMoveSpeed);
                 }
 

@@ -32,7 +32,7 @@ public class bsVolcanicRune : BossSkill
     {
         if (!functionIsCalled && boss.curBossState.curBossSkill == this)
         {
-            var shellForce = Vector3.zero;
+            var shellOffset = Vector3.zero;
 
             var animVelX = boss.anim.GetFloat("Velocity X");
             var animVelY = boss.anim.GetFloat("Velocity Y");
@@ -42,29 +42,29 @@ public class bsVolcanicRune : BossSkill
             {
                 if (animVelY >= 0)
                 {
-                    shellForce = spawnPoints.FindChild("Up Shell Spawn Point").localPosition;
+                    shellOffset = spawnPoints.FindChild("Up Shell Spawn Point").localPosition;
                 }
                 else
                 {
-                    shellForce = spawnPoints.FindChild("Down Shell Spawn Point").localPosition;
+                    shellOffset = spawnPoints.FindChild("Down Shell Spawn Point").localPosition;
                 }
             }
             else
             {
                 if (animVelX >= 0)
                 {
-                    shellForce = spawnPoints.FindChild("Right Shell Spawn Point").localPosition;
+                    shellOffset = spawnPoints.FindChild("Right Shell Spawn Point").localPosition;
                 }
                 else
                 {
-                    shellForce = spawnPoints.FindChild("Left Shell Spawn Point").localPosition;
+                    shellOffset = spawnPoints.FindChild("Left Shell Spawn Point").localPosition;
                 }
             }
 
             var dir = (runePos - boss.transform.position).normalized;
             float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
             var shell = poolManager.GetPooledObject(9);
-            shell.transform.position = boss.transform.position + shellForce;
+            shell.transform.position = boss.transform.position + shellOffset;
             shell.transform.rotation = Quaternion.Euler(0, 0, angle - 90);
             shell.SetActive(true);
             var volcanicRuneShellCtrl = shell.GetComponent<VolcanicRuneShellController>();

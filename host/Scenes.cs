@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -67,12 +66,6 @@ public static partial class Scenes
         T c = go.AddComponent<T>();
         if (setup != null) setup(c);
         return c;
-    }
-
-    // An inspector value of a private serialized field.
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
     }
 
     static SoundsManager Sounds()

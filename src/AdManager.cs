@@ -13,14 +13,14 @@ public static class AdManager {
     }
 
     public static bool RewardedVideoIsReady() {
-        return Appodeal.isLoaded(128);
+        return Appodeal.isLoaded(Appodeal.REWARDED_VIDEO);
     }
 
     public static void ShowRewardedVideo() {
         // When nothing is loaded the call does nothing, so callers can check RewardedVideoIsReady
         // first.
-        if (Appodeal.isLoaded(128)){
-            Appodeal.show(128);
+        if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO)){
+            Appodeal.show(Appodeal.REWARDED_VIDEO);
         }
     }
 

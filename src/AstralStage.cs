@@ -15,7 +15,7 @@ public class AstralStage : BossState
     {
         base.StartState();
 
-        var bossSkillsListTmp = new Dictionary<string, int[]>
+        bossSkillsList = new Dictionary<string, int[]>
         {
             { "Walk + Roar", new int[] { 40, -1 } },
             { "Cast Small Fireball", new int[] { 40, -1 } },
@@ -28,7 +28,6 @@ public class AstralStage : BossState
             { "Astral Funnel + 3 Arrows", new int[] { 100, -1 } },
             { "Astral Athronah", new int[] { 70, -1 } },
         };
-        bossSkillsList = bossSkillsListTmp;
 
         bossSkillsChances = new int[bossSkillsList.Count];
         bossSkillsBestDistances = new int[bossSkillsList.Count];

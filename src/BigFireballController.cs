@@ -64,7 +64,7 @@ public class BigFireballController : MonoBehaviour {
     {
         _animator.SetTrigger("Hit");
         _rigidbody2D.isKinematic = true;
-        _camShaking.AddImpulse((Vector2)transform.position.normalized, cameraShakingForce);
+        _camShaking.AddImpulse(transform.position.normalized, cameraShakingForce);
     }
 
     void OnTriggerEnter2D(Collider2D col2D)
@@ -79,7 +79,7 @@ public class BigFireballController : MonoBehaviour {
                 {
                     collisionsCount++;
                     CreateSmallExplosion();
-                    _camShaking.AddImpulse((Vector2)transform.position.normalized, cameraShakingForce / 2);
+                    _camShaking.AddImpulse(transform.position.normalized, cameraShakingForce / 2);
                     ChangeRotationAfterCollision(col2D.name);
                 }
                 else
@@ -101,7 +101,7 @@ public class BigFireballController : MonoBehaviour {
                 _rigidbody2D.velocity = _rigidbody2D.transform.TransformDirection(Vector3.up) * speed;
 
                 CreateSmallExplosion();
-                _camShaking.AddImpulse((Vector2)transform.position.normalized, cameraShakingForce / 2);
+                _camShaking.AddImpulse(transform.position.normalized, cameraShakingForce / 2);
                 ignorePlayerSwordCollision = true;
                 isFlewed = true;
             }
@@ -111,8 +111,7 @@ public class BigFireballController : MonoBehaviour {
                 {
                     Debug.Log("shit");
                     _gameManager.DamageBoss(damageToBoss, 2);
-                    BossController boss = _gameManager.boss.GetComponent<BossController>();
-                    boss.Stun(1);
+                    _gameManager.boss.Stun(1);
                     Explosion();
                 }
             }

@@ -44,7 +44,7 @@ public class BossShell : MonoBehaviour {
 
     void OnEnable()
     {
-        _rigidbody2D.velocity = (Vector2)_rigidbody2D.transform.TransformDirection(Vector3.up) * speed;
+        _rigidbody2D.velocity = _rigidbody2D.transform.TransformDirection(Vector3.up) * speed;
         _wasContact = false;
         _isContactedWithSword = false;
         _isContactedWithPlayer = false;

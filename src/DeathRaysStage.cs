@@ -15,7 +15,7 @@ public class DeathRaysStage : BossState
     {
         base.StartState();
 
-        var bossSkillsListTmp = new Dictionary<string, int[]>
+        bossSkillsList = new Dictionary<string, int[]>
         {
             { "Walk + Roar", new int[] { 30, -1 } },
             { "Cast Big Fireball", new int[] { 70, -1 } },
@@ -27,7 +27,6 @@ public class DeathRaysStage : BossState
             { "Slowing Puddle", new int[] { 60, -1 } },
             { "Fire Athronah", new int[] { 85, -1 } },
         };
-        bossSkillsList = bossSkillsListTmp;
 
         bossSkillsChances = new int[bossSkillsList.Count];
         bossSkillsBestDistances = new int[bossSkillsList.Count];

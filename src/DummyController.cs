@@ -26,13 +26,11 @@ public class DummyController : MonoBehaviour
             Death();
         }
     }
-    public void DamageDeal(int dd, int sourceOfDamage)
+    public void DamageDeal(int damage, int sourceOfDamage)
     {
-        dd = (int)Random.Range(dd * 0.5f, dd * 1.5f);
-            _gameManager.bossHP -= dd;
-        _gameManager.inputManager.ShowDamageDisplayText(dd, poolManager.GetPooledObject(1), sourceOfDamage);
-
-        PlayerController player = FindObjectOfType<PlayerController>();
+        damage = (int)Random.Range(damage * 0.5f, damage * 1.5f);
+            _gameManager.bossHP -= damage;
+        _gameManager.inputManager.ShowDamageDisplayText(damage, poolManager.GetPooledObject(1), sourceOfDamage);
 
         if (!_gameManager.bossDead)
         {

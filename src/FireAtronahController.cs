@@ -73,7 +73,7 @@ public class FireAtronahController : Enemy
 		{
 			moveDirection = (playerTransform.position - transform.position).normalized;			//Направление;
 			perpendicularToMoveDirection = Vector3.Cross (moveDirection, Vector3.forward).normalized; //Направление, перпендикулярное основному направлению;			
-			moveDirection = moveDirection + perpendicularToMoveDirection * Random.Range(-1.5f, moveDirOblique);		//Новое направление движения;
+			moveDirection = moveDirection + perpendicularToMoveDirection * Random.Range(-moveDirOblique, moveDirOblique);		//Новое направление движения;
 			yield return new WaitForSeconds (Random.Range (0.1f, 0.8f));			//Задержка;
 		}
 	}
@@ -86,9 +86,9 @@ public class FireAtronahController : Enemy
 		rig2D.MovePosition (transform.position);//Отмена действия последней (перед уничтожением Атронаха) операция толчка (движение с объектом замирает);
 	}
 
-	public override void DamageDeal (int dd)
+	public override void DamageDeal (int damage)
 	{
-		base.DamageDeal (dd);
+		base.DamageDeal (damage);
 
 		miniHB.UpdateHB (healthPoints);
 	}

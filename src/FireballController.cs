@@ -45,7 +45,7 @@ public class FireballController : MonoBehaviour
 			{
 				if ( Application.loadedLevelName == "Main Room" )
 				{
-					if ((col2D as Object).name == "Boss")
+					if (col2D.name == "Boss")
 					{
 						_playerController.gameManager.DamageBoss ( _playerController.magicDamage, 1 );
 					}

@@ -74,14 +74,14 @@ public class FloraAtronahController : Enemy
 			}
 			else																	//Если луч лечения уже активирован;
 			{
-				Vector3 diffDiffHealingStream = gameManager.boss.transform.position - transform.position;		//Разница м/д Боссом и положением Атронаха;
-				diffHealingStream = diffDiffHealingStream.normalized;																		//Направление луча лечения; 
+				Vector3 toBoss = gameManager.boss.transform.position - transform.position;		//Разница м/д Боссом и положением Атронаха;
+				diffHealingStream = toBoss.normalized;																		//Направление луча лечения; 
 				float angle = Mathf.Atan2 (diffHealingStream.y, diffHealingStream.x) * Mathf.Rad2Deg;										//Угол относительно вверха;
 
 				healingStream.transform.position = transform.position;										//Луч теперь следует за Атронахом;	
 				healingStream.transform.rotation = Quaternion.Euler(0, 0, angle-90);						//Повернуть луч в сторону Босса;
 
-				healingStreamParticleSystem.startLifetime = diffDiffHealingStream.magnitude/10f-0.1f;		//Lifetime зависит от расстояния;
+				healingStreamParticleSystem.startLifetime = toBoss.magnitude/10f-0.1f;		//Lifetime зависит от расстояния;
 
 				if (player.playerHasMadeSwordAttackToNotBossEnemy == true && player.attackDirectionPointer.TargetInSwordAttackArea (transform.position))
 				{
@@ -116,15 +116,15 @@ public class FloraAtronahController : Enemy
 				rnd = Random.Range (0, 3);
 				if (rnd == 0)
 				{
-					moveDirection = diffHealingStream * Random.Range(-2f, 2f);		//Новое направление движения;
+					moveDirection = diffHealingStream * Random.Range(-moveDirOblique, moveDirOblique);		//Новое направление движения;
 				}
 				else if (rnd == 1)
 				{
-					moveDirection = Vector3.Cross (diffHealingStream, Vector3.forward).normalized * Random.Range(-2f, 2f);//Новое направление движения;
+					moveDirection = Vector3.Cross (diffHealingStream, Vector3.forward).normalized * Random.Range(-moveDirOblique, moveDirOblique);//Новое направление движения;
 				}
 				else
 				{
-					moveDirection = (gameManager.player.transform.position - transform.position).normalized * Random.Range(-2f, 2f);		//Новое направление движения;
+					moveDirection = (gameManager.player.transform.position - transform.position).normalized * Random.Range(-moveDirOblique, moveDirOblique);		//Новое направление движения;
 				}
 			}
 			yield return new WaitForSeconds (Random.Range (0.1f, 0.8f));			//Задержка;
@@ -159,9 +159,9 @@ public class FloraAtronahController : Enemy
 		rig2D.MovePosition (transform.position);//Отмена действия последней (перед уничтожением Атронаха) операция толчка (движение с объектом замирает);
 	}
 
-	public override void DamageDeal (int dd)
+	public override void DamageDeal (int damage)
 	{
-		base.DamageDeal (dd);
+		base.DamageDeal (damage);
 
 		miniHB.UpdateHB (healthPoints);
 	}

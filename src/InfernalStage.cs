@@ -15,7 +15,7 @@ public class InfernalStage : BossState
     {
         base.StartState();
 
-        var bossSkillsListTmp = new Dictionary<string, int[]>
+        bossSkillsList = new Dictionary<string, int[]>
         {
             { "Walk + Roar", new int[] { 30, -1 } },
             { "Cast Big Fireball", new int[] { 70, -1 } },
@@ -26,7 +26,6 @@ public class InfernalStage : BossState
             { "Fire Wall With Empty Part", new int[] { 50, -1 } },
             { "Fire Athronah", new int[] { 60, -1 } },
         };
-        bossSkillsList = bossSkillsListTmp;
 
         bossSkillsChances = new int[bossSkillsList.Count];
         bossSkillsBestDistances = new int[bossSkillsList.Count];

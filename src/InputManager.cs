@@ -316,7 +316,7 @@ public class InputManager : MonoBehaviour, IRewardedVideoAdListener
         UpdateRuneBalanceInfoText();
 
         UIPlayerDeathElements.stageText.text = "STAGE " + curStage;
-        UIPlayerDeathElements.reliveButtonText.text = curReliveCost.ToString(); ;
+        UIPlayerDeathElements.reliveButtonText.text = curReliveCost.ToString();
 
         // The relive cost turns red when the stored rune balance can't cover it.
         if (PlayerPrefs.GetInt("Rune Balance") >= curReliveCost)
@@ -380,8 +380,7 @@ public class InputManager : MonoBehaviour, IRewardedVideoAdListener
         Text displayText = poolGO.GetComponent<Text>();
         displayText.text = "- " + damage;
 
-        int MagicDamage = _gameManager.playerController.magicDamage;
-        int SwordDamage = 0;
+        int referenceDamage = 0;
 
         // Source 0 measures against swordDamage and source 1 against magicDamage; any other source
         // gets colour 4.
@@ -389,24 +388,24 @@ public class InputManager : MonoBehaviour, IRewardedVideoAdListener
         {
             if (sourceOfDamage == 0)
             {
-                SwordDamage = _gameManager.playerController.swordDamage;
+                referenceDamage = _gameManager.playerController.swordDamage;
             }
             else if (sourceOfDamage == 1)
             {
-                SwordDamage = _gameManager.playerController.magicDamage;
+                referenceDamage = _gameManager.playerController.magicDamage;
             }
 
             // With a reference of 100: 70 gives colour 0, 90 gives colour 1, 110 gives colour 2,
             // and 125 or more gives colour 3 with a "!" added.
-            if (damage < SwordDamage * 0.75f)
+            if (damage < referenceDamage * 0.75f)
             {
                 displayText.color = damageDisplayColors[0];
             }
-            else if (damage < SwordDamage * 1f)
+            else if (damage < referenceDamage * 1f)
             {
                 displayText.color = damageDisplayColors[1];
             }
-            else if (damage < SwordDamage * 1.25f)
+            else if (damage < referenceDamage * 1.25f)
             {
                 displayText.color = damageDisplayColors[2];
             }

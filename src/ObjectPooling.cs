@@ -40,7 +40,7 @@ public class ObjectPooling
 
     void AddObject (PoolObject sample,Transform objects_parent)
     {
-        GameObject obj = (GameObject)Object.Instantiate(sample.gameObject);
+        GameObject obj = Object.Instantiate(sample.gameObject);
         obj.name = sample.name;
         obj.transform.SetParent (objects_parent);
 

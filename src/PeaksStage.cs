@@ -15,7 +15,7 @@ public class PeaksStage : BossState
     {
         base.StartState();
 
-        var bossSkillsListTmp = new Dictionary<string, int[]>
+        bossSkillsList = new Dictionary<string, int[]>
         {
             { "Walk + Roar", new int[] { 35, -1 } },
             { "Cast Small Fireball", new int[] { 40, -1 } },
@@ -26,7 +26,6 @@ public class PeaksStage : BossState
             { "Damage Fire Circle Area", new int[] { 60, -1 } },
             { "Fire Wall With Empty Part", new int[] { 30, -1 } },
         };
-        bossSkillsList = bossSkillsListTmp;
 
         bossSkillsChances = new int[bossSkillsList.Count];
         bossSkillsBestDistances = new int[bossSkillsList.Count];

@@ -139,9 +139,8 @@ public class PlayerController : MonoBehaviour
         playerUltimateSettings = GetComponent<PlayerUltimateSettings> ();
 
         //Подключаем аниматоры для разных локаций.
-        bool LocationType = Application.loadedLevelName == "Main Room" ? true : false;
         // True only in the "Main Room" scene.
-        animator.SetBool ("Location Type",LocationType);
+        animator.SetBool ("Location Type", Application.loadedLevelName == "Main Room");
 
         SetCharacterStats ();
     }

@@ -15,7 +15,7 @@ public class ReboundingStage : BossState
     {
         base.StartState();
 
-        var bossSkillsListTmp = new Dictionary<string, int[]>
+        bossSkillsList = new Dictionary<string, int[]>
         {
             { "Walk + Roar", new int[] { 30, -1 } },
             { "Slugger Sphere", new int[] { 120, -1 } },
@@ -27,7 +27,6 @@ public class ReboundingStage : BossState
             { "Fire Barrier", new int[] { 90, -1 } },
             { "Flora Athronah", new int[] { 60, -1 } },
         };
-        bossSkillsList = bossSkillsListTmp;
 
         bossSkillsChances = new int[bossSkillsList.Count];
         bossSkillsBestDistances = new int[bossSkillsList.Count];

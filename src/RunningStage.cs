@@ -15,7 +15,7 @@ public class RunningStage : BossState
     {
         base.StartState();
 
-        var bossSkillsListTmp = new Dictionary<string, int[]>
+        bossSkillsList = new Dictionary<string, int[]>
         {
             { "Walk + Roar", new int[] { 40, -1 } },
             { "3 Runs", new int[] { 160, -1 } },
@@ -28,7 +28,6 @@ public class RunningStage : BossState
             { "Meteor Obstacles Rain", new int[] { 30, -1 } },
             { "3 Athronahs", new int[] { 20, -1 } },
         };
-        bossSkillsList = bossSkillsListTmp;
 
         bossSkillsChances = new int[bossSkillsList.Count];
         bossSkillsBestDistances = new int[bossSkillsList.Count];

@@ -15,7 +15,7 @@ public class SkullsStage : BossState
     {
         base.StartState();
 
-        var bossSkillsListTmp = new Dictionary<string, int[]>
+        bossSkillsList = new Dictionary<string, int[]>
         {
             { "Walk + Roar", new int[] { 20, -1 } },
             { "Cast Big Fireball", new int[] { 60, -1 } },
@@ -28,7 +28,6 @@ public class SkullsStage : BossState
             { "Divided Totem", new int[] { 30, -1 } },
             { "Fire Athronah", new int[] { 100, -1 } },
         };
-        bossSkillsList = bossSkillsListTmp;
 
         bossSkillsChances = new int[bossSkillsList.Count];
         bossSkillsBestDistances = new int[bossSkillsList.Count];

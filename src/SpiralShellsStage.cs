@@ -15,7 +15,7 @@ public class SpiralShellsStage : BossState
     {
         base.StartState();
 
-        var bossSkillsListTmp = new Dictionary<string, int[]>
+        bossSkillsList = new Dictionary<string, int[]>
         {
             { "Walk + Roar", new int[] { 20, -1 } },
             { "Cast Big Fireball", new int[] { 60, -1 } },
@@ -27,7 +27,6 @@ public class SpiralShellsStage : BossState
             { "Fire Barrier", new int[] { 50, -1 } },
             { "Flora Athronah", new int[] { 50, -1 } },
         };
-        bossSkillsList = bossSkillsListTmp;
 
         bossSkillsChances = new int[bossSkillsList.Count];
         bossSkillsBestDistances = new int[bossSkillsList.Count];

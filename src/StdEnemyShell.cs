@@ -85,7 +85,7 @@ public class StdEnemyShell : MonoBehaviour
 	{
 		if (isMoveRotated)											//Будет ли шар вращаться;
 		{
-			Vector3 dir = (Vector3)_rigidbody2D.velocity.normalized;
+			Vector3 dir = _rigidbody2D.velocity.normalized;
 
 			float angleDirMove = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
@@ -158,7 +158,7 @@ public class StdEnemyShell : MonoBehaviour
 							Vector3 curDir = transform.rotation * Vector3.up;								//Текущее направление шара;
 							Vector3 reflectedVector = Vector3.Reflect (curDir, swordDir);					//Отражение для шара;
 							transform.rotation = Quaternion.LookRotation (new Vector3 (0, 0, 1), reflectedVector);
-							_rigidbody2D.velocity = ((Vector2)_rigidbody2D.transform.TransformDirection (Vector3.up)) * speed;
+							_rigidbody2D.velocity = _rigidbody2D.transform.TransformDirection (Vector3.up) * speed;
 
 							CreateSmallExplosion();
 
@@ -271,13 +271,13 @@ public class StdEnemyShell : MonoBehaviour
 			transform.rotation = Quaternion.LookRotation (new Vector3 (0, 0, 1), curDir - new Vector3 (0, curDir.y*2, 0));
 		}
 
-		_rigidbody2D.velocity =((Vector2)_rigidbody2D.transform.TransformDirection(Vector3.up))*speed;					//Придать скорость телу;
+		_rigidbody2D.velocity =_rigidbody2D.transform.TransformDirection(Vector3.up)*speed;					//Придать скорость телу;
 	}
 
 	public void ChangeSpeed (float newSpeed)
 	{
 		speed = newSpeed;
-		_rigidbody2D.velocity = ((Vector2)transform.TransformDirection (Vector3.up))*speed;					//Придать скорость телу;
+		_rigidbody2D.velocity = transform.TransformDirection (Vector3.up)*speed;					//Придать скорость телу;
 	}
 	
 

@@ -24,7 +24,7 @@ public class UltimateIcon : MonoBehaviour
 
 	public void Start ()
 	{
-		upgradeInfoWindow = FindObjectOfType < UpgradeInfoWindow > () as UpgradeInfoWindow;
+		upgradeInfoWindow = FindObjectOfType < UpgradeInfoWindow > ();
 		menuUIController = FindObjectOfType ( typeof(MenuUIController) ) as MenuUIController;
 		anim = GetComponent < Animator > ();
 

@@ -29,7 +29,7 @@ public class UpgradeStatButton : MonoBehaviour
 		text = transform.GetComponentInChildren < Text > ();
 
 		menuUIController = FindObjectOfType ( typeof(MenuUIController) ) as MenuUIController;
-		upgradeInfoWindow = FindObjectOfType < UpgradeInfoWindow > () as UpgradeInfoWindow;
+		upgradeInfoWindow = FindObjectOfType < UpgradeInfoWindow > ();
 		anim = GetComponent < Animator > ();
 
 		curUpgradeLevel = PlayerPrefs.GetInt ( statNameForPlayerPrefs, 1 );

@@ -115,9 +115,9 @@ public class AstralAtronahController : Enemy {
         rig2D.MovePosition(transform.position);
     }
 
-    public override void DamageDeal(int dd)
+    public override void DamageDeal(int damage)
     {
-        base.DamageDeal(dd);
+        base.DamageDeal(damage);
 
         miniHB.UpdateHB(healthPoints);
     }

@@ -38,10 +38,10 @@ public class DoorController : MonoBehaviour
             startRoomAudio = Instantiate(startRoomAudio);
         }
 
-        Transform buf = startRoomAudio.transform.FindChild("Titles Music");
-        if (buf == null)
-            buf = startRoomAudio.transform.FindChild("Default Background Music");
-        audioSource = buf.GetComponent<AudioSource>();
+        Transform music = startRoomAudio.transform.FindChild("Titles Music");
+        if (music == null)
+            music = startRoomAudio.transform.FindChild("Default Background Music");
+        audioSource = music.GetComponent<AudioSource>();
     }
 
     // Update is called once per frame

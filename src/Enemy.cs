@@ -13,9 +13,9 @@ public abstract class Enemy : MonoBehaviour
 		healthPoints = maxHealthPoints;
 	}
 	
-	public virtual void DamageDeal ( int dd )
+	public virtual void DamageDeal ( int damage )
 	{
-		healthPoints -= dd;
+		healthPoints -= damage;
 		
 		if (healthPoints <= 0)
 		{

@@ -399,9 +399,9 @@ public class GameManager : MonoBehaviour
         _playerGhostAnim = _playerGhostOb.GetComponent<Animator>();
         _playerGhostController = _playerGhostOb.GetComponent<PlayerGhostController>();
 
-        int typFligh = UnityEngine.Random.Range(0, 30);
+        int flightType = UnityEngine.Random.Range(0, 30);
 
-        if (typFligh == 0)
+        if (flightType == 0)
         {
             _playerGhostAnim.SetInteger("Flight Type", 1);
         }

@@ -10,8 +10,8 @@ public class MiniHealthBar : MonoBehaviour
 
     public void UpdateHB(int curHealths)
     {
-        int num = curHealths >= 0 ? curHealths : 0;
-        for (int i = num; i < healthSprites.Length; i++)
+        int firstBrokenIdx = curHealths >= 0 ? curHealths : 0;
+        for (int i = firstBrokenIdx; i < healthSprites.Length; i++)
         {
             healthSprites[i].sprite = brokenHeart;
         }

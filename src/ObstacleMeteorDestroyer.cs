@@ -76,9 +76,9 @@ public class ObstacleMeteorDestroyer : Enemy
 		}
 	}
 
-	public override void DamageDeal (int dd)
+	public override void DamageDeal (int damage)
 	{
-		base.DamageDeal (dd);
+		base.DamageDeal (damage);
 
 		if (healthPoints > 0)
 		{

@@ -17,8 +17,8 @@ public static class PoolManager
         {
             if (pools[i].prefab != null)            // If the prefab of object exists
             {
-                pools[i].ferula = new ObjectPooling();
-                pools[i].ferula.
+                pools[i].pooling = new ObjectPooling();
+                pools[i].pooling.
                     Initialize(pools[i].count, pools[i].prefab, objectsParent.transform);
             }
         }
@@ -34,7 +34,7 @@ public static class PoolManager
                 {
                     if (String.Compare(pools[i].name, name) == 0)   // If pool names are equal
                     {
-                        nextObject = pools[i].ferula.GetObject().gameObject;    // Get pooling object
+                        nextObject = pools[i].pooling.GetObject().gameObject;    // Get pooling object
                                                                                 // And object position
                         nextObject.transform.position = position;
                         // And object rotation
@@ -57,6 +57,6 @@ public static class PoolManager
         public string name;
         public PoolObject prefab;
         public int count;
-        public ObjectPooling ferula;
+        public ObjectPooling pooling;
     }
 }

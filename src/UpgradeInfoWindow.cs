@@ -26,16 +26,16 @@ public class UpgradeInfoWindow : MonoBehaviour
 		anim = GetComponent < Animator > ();
 	}
 
-	public void UpdateInfoPassive ( UpgradeStatButton gameOb )
+	public void UpdateInfoPassive ( UpgradeStatButton statButton )
 	{
-		upgradeStatButtonController = gameOb;
+		upgradeStatButtonController = statButton;
 		anim.SetTrigger ( "Show" );
 		passiveOrUltimate = true;
 	}
 
-	public void UpdateInfoUltimate ( UltimateIcon gameOb )
+	public void UpdateInfoUltimate ( UltimateIcon ultimateIcon )
 	{
-		ultimateIconController = gameOb;
+		ultimateIconController = ultimateIcon;
 		anim.SetTrigger ( "Show" );
 		passiveOrUltimate = false;
 	}

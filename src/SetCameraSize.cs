@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class SetCameraSize : MonoBehaviour 
 {
-	private const float k = 7f;
-	private const float s = 1.6f;
+	private const float sizePerAspect = 7f;
+	private const float yOffsetPerAspect = 1.6f;
 
 	public bool useSetting;
 	public bool continuousAutoCorrectCameraSize;
@@ -40,11 +40,11 @@ public class SetCameraSize : MonoBehaviour
 		}
 	}
 	
-	void Set(float r)
+	void Set(float aspect)
 	{
 		
-		cam.orthographicSize = r * k >= 10.8f ? r * k : 10.8f;
+		cam.orthographicSize = aspect * sizePerAspect >= 10.8f ? aspect * sizePerAspect : 10.8f;
 		cam.transform.position = new Vector3(cam.transform.position.x, 
-		            -(r * s > 2.37f ? r * s : 2.37f), cam.transform.position.z);
+		            -(aspect * yOffsetPerAspect > 2.37f ? aspect * yOffsetPerAspect : 2.37f), cam.transform.position.z);
 	}
 }
